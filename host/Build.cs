@@ -1,0 +1,62 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// What the scene builders share: objects placed under a parent, and the parts that many scenes
+/// carry. Art is a blank placeholder.
+/// </summary>
+public static class Build {
+
+	public static GameObject go(string name, GameObject parent = null, float x = 0f, float y = 0f, float z = 0f){
+		GameObject item = new GameObject(name);
+		if(parent) item.transform.SetParent(parent.transform);
+		item.transform.localPosition = new Vector3(x, y, z);
+		return item;
+	}
+
+	/// <summary>
+	/// An object with a component, returned as the component.
+	/// </summary>
+	public static T add<T>(string name, GameObject parent = null, float x = 0f, float y = 0f, float z = 0f) where T : Component {
+		return go(name, parent, x, y, z).AddComponent<T>();
+	}
+
+	public static GameObject ui(string name, GameObject parent = null, float x = 0f, float y = 0f){
+		GameObject item = go(name, parent, x, y);
+		item.AddComponent<RectTransform>();
+		return item;
+	}
+
+	public static Text text(string name, GameObject parent, string value = ""){
+		Text label = ui(name, parent).AddComponent<Text>();
+		label.text = value;
+		return label;
+	}
+
+	public static Image image(string name, GameObject parent){
+		return ui(name, parent).AddComponent<Image>();
+	}
+
+	public static SpriteRenderer sprite(string name, GameObject parent, float x = 0f, float y = 0f){
+		return add<SpriteRenderer>(name, parent, x, y);
+	}
+
+	/// <summary>
+	/// A button with the parts ButtonBase scales: outline, face and icon.
+	/// </summary>
+	public static T button<T>(string name, GameObject parent, float x = 0f, float y = 0f) where T : ButtonBase {
+		T b = ui(name, parent, x, y).AddComponent<T>();
+		b.outline = image("outline", b.gameObject).gameObject;
+		b.face = image("face", b.gameObject).gameObject;
+		b.icon = image("icon", b.gameObject).gameObject;
+		return b;
+	}
+
+	/// <summary>
+	/// A private field that a scene sets in the editor.
+	/// </summary>
+	public static void set(object target, string field, object value){
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+}
