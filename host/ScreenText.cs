@@ -11,7 +11,7 @@ public static class ScreenText {
 
 	public static string show(){
 		StringBuilder screen = new StringBuilder();
-		screen.AppendLine("-- screen at " + Time.time.ToString("0.00") + " s --");
+		screen.AppendLine("-- screen at " + Time.time.ToString("0.00") + " s, camera at " + Camera.main.transform.position + " --");
 		StringBuilder sounds = new StringBuilder();
 		foreach(GameObject root in Player.roots()) add(root, 0, screen, sounds);
 		screen.AppendLine("sounds playing:" + sounds);

@@ -36,7 +36,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			products.Add(new Product(id, "€" + (2.99 + products.Count).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)));
+			products.Add(new Product(id, "€2.99"));
 			return this;
 		}
 	}
