@@ -52,6 +52,10 @@ public static class Program {
 				bool at = words.Length > 3 && float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
 				press(string.Join(" ", words, 1, words.Length - (at ? 3 : 1)), at ? new Vector2(number(words.Length - 2), number(words.Length - 1)) : (Vector2?)null);
 				break;
+			case "drag":
+				if(words.Length < 6) break;
+				drag(string.Join(" ", words, 1, words.Length - 5), new Vector2(number(words.Length - 4), number(words.Length - 3)), new Vector2(number(words.Length - 2), number(words.Length - 1)));
+				break;
 			case "key": if(words.Length > 1 && words[1] == "escape"){ Player.keyEscape(); Player.frame(); } break;
 			case "show": Console.Write(ScreenText.show()); break;
 			case "quit": return false;
@@ -71,5 +75,23 @@ public static class Program {
 		}
 		Vector3 at = position ?? (Vector2)Camera.main.WorldToScreenPoint(target.transform.position);
 		Player.press(target, at);
+	}
+
+	/// <summary>
+	/// A drag on a named active object, through the event system: pointer down at the start, the
+	/// mouse moved to the end over half a second, pointer up there.
+	/// </summary>
+	public static void drag(string name, Vector2 from, Vector2 to){
+		GameObject target = Player.find(name);
+		if(!target){
+			Console.WriteLine("No active object named " + name);
+			return;
+		}
+		Player.pointerDown(target, from); Player.frame();
+		for(int i = 1; i <= 30; i++){
+			Vector2 at = from + (to - from) * (i / 30f);
+			Player.mouseMove(at.x, at.y); Player.frame();
+		}
+		Player.pointerUp(target, to); Player.frame();
 	}
 }

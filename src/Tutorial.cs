@@ -279,7 +279,7 @@ public class Tutorial : MonoBehaviour
 		anim.enabled = true;
 		Invoke("stopTab", 0.25f);
 
-		cyraliaDiskus.transform.GetChild(0).transform.parent = null;
+		cyraliaDiskus.transform.GetChild(0).transform.parent = transform;
 		LeanTween.rotateAround(cyraliaDiskus, Vector3.forward, 360f, 2f).setEase(animCurve02).setOnComplete(resetDiskus);
 		LeanTween.moveX(cyraliaDiskusDiskus, cyraliaDiskusDiskus.transform.position.x + 13f, 0.6f);
 		LeanTween.scale(cyraliaDiskusDiskus, new Vector3 (1f, 1f, 1f), 0.3f).setEase(LeanTweenType.easeOutCubic);
@@ -289,7 +289,7 @@ public class Tutorial : MonoBehaviour
 	void resetDiskus()
 	{
 		cyraliaDiskus.transform.parent = cyraliaDiskus.transform;
-		cyraliaDiskusDiskus.transform.localPosition = cyraliaDiskusStartPos;
+		cyraliaDiskusDiskus.transform.position = cyraliaDiskusStartPos;
 		cyraliaDiskusDiskus.transform.parent = cyraliaDiskus.transform;
 
 

@@ -465,13 +465,24 @@ namespace Stubs
 		/// <summary>The event system's part of a tap on an object: pointer down, a frame, pointer up, a frame.</summary>
 		public static void press(GameObject target, Vector2 position)
 		{
+			pointerDown(target, position); frame();
+			pointerUp(target, position); frame();
+		}
+
+		/// <summary>The event system's pointer down on an object: the mouse goes down there and the object's handlers hear it.</summary>
+		public static void pointerDown(GameObject target, Vector2 position)
+		{
 			PointerEventData data = new PointerEventData { position = position };
 			mouseDown(position.x, position.y);
 			foreach (Component c in target.components.ToArray()) if (c is IPointerDownHandler h && c) safe(() => h.OnPointerDown(data), c, "OnPointerDown");
-			frame();
+		}
+
+		/// <summary>The release of a pointer that went down on the object, wherever it is released.</summary>
+		public static void pointerUp(GameObject target, Vector2 position)
+		{
+			PointerEventData data = new PointerEventData { position = position };
 			mouseUp(position.x, position.y);
 			foreach (Component c in target.components.ToArray()) if (c is IPointerUpHandler h && c) safe(() => h.OnPointerUp(data), c, "OnPointerUp");
-			frame();
 		}
 
 		static void safe(Action action, Component c, string message)
