@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Kayak: the boat seen from above, three gates with their inner and outer triggers, the finish,
+/// the stopwatch panel and the pistol.
+/// </summary>
+public static class KayakScene {
+
+	public static void build(){
+		GameBase gameBase = Level.game("Kayak");
+		GameObject scene = gameBase.scene;
+		gameBase.pistol = Water.pistol(gameBase, scene, -4f, 4f);
+
+		Kayak kayak = Build.add<Kayak>("Kayak", scene, -6f, 0f);
+		kayak.gameBase = gameBase;
+		kayak.body = Water.body(kayak.gameObject);
+		kayak.skeletonAnimation = Water.figure("Cyralia", kayak.gameObject);
+		kayak.trail = Build.add<TrailRenderer>("trail", kayak.gameObject);
+		gameBase.kayak = kayak;
+
+		KayakResultPanel panel = Build.ui("KayakResultPanel", scene).AddComponent<KayakResultPanel>();
+		panel.resultLabel = Build.text("resultLabel", panel.gameObject);
+		panel.resultLabelHein = Build.text("resultLabelHein", panel.gameObject);
+		panel.resultLabelHinnerk = Build.text("resultLabelHinnerk", panel.gameObject);
+		panel.positionHein = Build.text("positionHein", panel.gameObject);
+		panel.positionHinnerk = Build.text("positionHinnerk", panel.gameObject);
+		panel.green = Build.image("green", panel.gameObject);
+		panel.red = Build.image("red", panel.gameObject);
+		kayak.resultPanel = panel;
+
+		float[] gateY = { 3f, -3f, 3f };
+		for(int i = 0; i < gateY.Length; i++){
+			GameObject gate = Build.go("Gate" + (i + 1), scene, 10f + i * 14f, gateY[i]);
+			gate.AddComponent<KayakGate>();
+			Water.trigger("inside", gate, 0f, 0f, 1f, 4f);
+			Water.trigger("outside", gate, 0f, 7f, 1f, 10f);
+			Water.trigger("outside", gate, 0f, -7f, 1f, 10f);
+		}
+		Water.trigger("Finish", scene, 52f, 0f, 1f, 20f);
+	}
+}

@@ -1,0 +1,102 @@
+using System.Reflection;
+using Stubs;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Kayak, Kanu, HighDiving, Longjump and Trampolin, each played with the mouse from its start
+/// button to the medal Main registers, and the rules their issue names: a missed Kayak gate costs
+/// 30 s, and leaving the Longjump zone without a jump is a foul.
+/// </summary>
+public class WaterTests {
+
+	/// <summary>
+	/// Opens the locked level by the overview's own call and taps its start button.
+	/// </summary>
+	static T open<T>(string level, string gameObject) where T : Component {
+		Play.start();
+		Play.openOverview();
+		Play.openLevel(level);
+		Play.run("press GameStartButton");
+		return GameObject.Find("Game").transform.Find("scene").Find(gameObject).GetComponent<T>();
+	}
+
+	static object field(object target, string name){
+		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+
+	static void medalIn(string level, float seconds){
+		Assert.True(Play.until(() => !string.IsNullOrEmpty(Play.medal(level)), seconds));
+		Assert.Equal(0, Player.errors);
+	}
+
+	[Fact]
+	public void kayakSteeredThroughTheGates(){
+		Kayak kayak = open<Kayak>("Kayak", "Kayak");
+		Assert.True(Play.until(() => kayak.body.velocity.x > 0f, 6f));
+		Play.run("down 500 484", "wait 2.3", "move 500 234", "wait 1.8", "move 500 534", "wait 1.8", "up 500 534");
+		medalIn("Kayak", 5f);
+		Assert.InRange(kayak.resultPanel.currentTime, 5, 9);
+	}
+
+	[Fact]
+	public void kayakMissedGateCostsThirtySeconds(){
+		Kayak kayak = open<Kayak>("Kayak", "Kayak");
+		KayakGate gate = kayak.transform.parent.Find("Gate1").GetComponent<KayakGate>();
+		Assert.True(Play.until(() => gate.passed, 10f));
+		Play.run("wait 0.1");
+		Assert.InRange(kayak.resultPanel.currentTime, 32, 33);
+		Assert.Equal(255, ((Color32)kayak.resultPanel.red.color).a);
+	}
+
+	[Fact]
+	public void kanuRowedByTaps(){
+		KanuBehaviour kanu = open<KanuBehaviour>("Kanu", "Kanu");
+		Assert.True(Play.until(() => (bool)field(kanu, "started"), 6f));
+		for(int i = 0; i < 7; i++) Play.run("tap 500 300", "wait 0.97");
+		medalIn("Kanu", 3f);
+	}
+
+	[Fact]
+	public void highDivingSwipedThreeDives(){
+		HighDiving highDiving = open<HighDiving>("HighDiving", "HighDiving");
+		for(int dive = 0; dive < 3; dive++){
+			Assert.True(Play.until(() => (string)field(highDiving, "status") == "start", 10f));
+			Play.run("down 500 500", "up 500 300", "wait 1.1");
+			for(int i = 0; i < 6; i++) Play.run("down 500 500", "up 500 300");
+			Assert.True(Play.until(() => (string)field(highDiving, "status") == "landed", 3f));
+		}
+		medalIn("HighDiving", 5f);
+		Assert.Equal("GoldMedal", Play.medal("HighDiving"));
+	}
+
+	[Fact]
+	public void longjumpTappedThreeJumps(){
+		Weitsprung jumper = open<Weitsprung>("Longjump", "Cyralia");
+		Play.run("wait 3");
+		for(int i = 0; i < 3; i++) Play.run("tap 500 300", "wait 2.15", "tap 500 300", "wait 4.5");
+		medalIn("Longjump", 3f);
+		Assert.Equal(13.92f, (float)field(jumper, "jumpDist"), 0.05f);
+	}
+
+	[Fact]
+	public void longjumpFoulNeverCounts(){
+		open<Weitsprung>("Longjump", "Cyralia");
+		Play.run("wait 3");
+		for(int i = 0; i < 3; i++) Play.run("tap 500 300", "wait 7.5");
+		medalIn("Longjump", 3f);
+		Assert.Equal("BronzeMedal", Play.medal("Longjump"));
+	}
+
+	[Fact]
+	public void trampolinPressedAndReleasedOnTheMat(){
+		TrampolinBehaviour trampolin = open<TrampolinBehaviour>("Trampolin", "Trampolin");
+		Play.run("wait 3.5", "down 500 300");
+		foreach(float hold in new[] { 0.62f, 0.6f, 0.58f, 0.54f, 0.5f, 0.46f, 0.42f, 0.38f, 0.36f }){
+			Assert.True(Play.until(() => (bool)field(trampolin, "isInBounce"), 6f));
+			Play.run("down 500 300", "wait " + hold, "up 500 300");
+		}
+		medalIn("Trampolin", 20f);
+		Assert.Equal(47.5f, trampolin.fahneCyralia.transform.position.y, 0.01f);
+	}
+}
