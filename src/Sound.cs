@@ -22,6 +22,8 @@ using UnityEngine;
         public void fadeVolume(float volume, float time)
         {
             targetVolume = volume;
+            // A fade still running is dropped, so that its end can't destroy this fade's trigger.
+            if (volumeTrigger) Destroy(volumeTrigger);
             // Create a trigger gameobject for the volume update tween
             volumeTrigger = new GameObject();
             volumeTrigger.name = "tirgger_" + name;

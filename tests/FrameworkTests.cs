@@ -99,6 +99,11 @@ public class FrameworkTests {
 		SoundFX.fadeToVolume(0.5f, 1f, "startpageLoop", "SFX");
 		Play.run("wait 1.1");
 		Assert.Equal(0.5f, SoundFX.getVolume("startpageLoop", "SFX"), 3);
+		SoundFX.fadeToVolume(0.1f, 1f, "startpageLoop", "SFX");
+		Play.run("wait 0.5");
+		SoundFX.fadeToVolume(0.2f, 1f, "startpageLoop", "SFX");
+		Play.run("wait 1.1");
+		Assert.Equal(0.2f, SoundFX.getVolume("startpageLoop", "SFX"), 3);
 		SoundFX.fadeToVolume(0f, 0.5f, "startpageLoop", "SFX");
 		Play.run("wait 0.6");
 		Assert.False(playing("startpageLoop", "SFX"));
