@@ -804,7 +804,7 @@ public class Character : MonoBehaviour {
 		if(gameBase.gameName == "Ride")
 		{
 			currentMotorSpeed = horseSpeed/1.5f;
-			gameBase.setCrashCount();
+			if(isCameraTrigger) gameBase.setCrashCount();
 		}
 
 		setSound("moving", false);
