@@ -346,9 +346,9 @@ public class GameBase : MonoBehaviour
 		}
 		
 
-		// In Ride the list is rebuilt from panel results, with lower being better; Cyralia above
-		// both rivals is bronze, at or below both is gold.
-		if(gameName == "Ride")
+		// In Ride, once the three have finished, the list is rebuilt from panel results, with lower
+		// being better; Cyralia above both rivals is bronze, at or below both is gold.
+		if(gameName == "Ride" && runningInList.Count >= 3)
 		{
 			runningInList = new List<string>();
 
