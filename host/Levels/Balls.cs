@@ -1,0 +1,75 @@
+using Spine.Unity;
+using UnityEngine;
+
+/// <summary>
+/// What the ball games share: the ball with its shadow and image, the players with their racket
+/// collider and figure, the zones that decide a point, and the score labels.
+/// </summary>
+public static class Balls {
+
+	/// <summary>
+	/// "Ball" on a body, with its shadow and image beside it; each ball class names these fields alike.
+	/// </summary>
+	public static T ball<T>(GameObject parent, float x, float y, float radius, float gravityScale) where T : MonoBehaviour {
+		T ball = Build.add<T>("Ball", parent, x, y);
+		Rigidbody2D body = ball.gameObject.AddComponent<Rigidbody2D>();
+		body.gravityScale = gravityScale;
+		CircleCollider2D collider = ball.gameObject.AddComponent<CircleCollider2D>();
+		collider.radius = radius;
+		Build.set(ball, "body", body);
+		Build.set(ball, "ballCollider", collider);
+		Build.set(ball, "shadow", Build.sprite("BallShadow", parent, x, y).transform);
+		Build.set(ball, "ballImage", Build.sprite("BallImage", parent, x, y).transform);
+		return ball;
+	}
+
+	/// <summary>
+	/// A player or rival: its racket, a solid box of that size on its own object (or on a child at
+	/// racketX, whose contacts reach the player through its kinematic body), its figure and its ball.
+	/// </summary>
+	public static T player<T>(string name, GameObject parent, float x, float y, float width, float height, MonoBehaviour ball, bool isRival, float racketX = 0f) where T : MonoBehaviour {
+		T player = Build.add<T>(name, parent, x, y);
+		GameObject racket = player.gameObject;
+		if(racketX != 0f){
+			player.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+			racket = Build.go("Racket", racket, racketX);
+		}
+		Build.set(player, "racketCollider", zone(racket, width, height, false));
+		Build.set(player, "skeletonAnimation", Build.add<SkeletonAnimation>("skeleton", player.gameObject));
+		Build.set(player, "ball", ball);
+		Build.set(player, "isRival", isRival);
+		return player;
+	}
+
+	public static BoxCollider2D zone(GameObject on, float width, float height, bool trigger = true){
+		BoxCollider2D box = on.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(width, height);
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	/// <summary>
+	/// A named zone of the court that the code tells by its name.
+	/// </summary>
+	public static BoxCollider2D zone(string name, GameObject parent, float x, float y, float width, float height, bool trigger = true){
+		return zone(Build.go(name, parent, x, y), width, height, trigger);
+	}
+
+	/// <summary>
+	/// The holder of the tutorial's figures, which the swipe tutorial moves about.
+	/// </summary>
+	public static void tutorialHolder(GameBase gameBase){
+		Tutorial tutorial = gameBase.gameStartScreen.tutorial;
+		tutorial.skeletonHolder.transform.SetParent(Build.go("CyraliaHolder", tutorial.gameObject).transform);
+	}
+
+	/// <summary>
+	/// A score label (PongLabel or TennisLabel) with its text and background.
+	/// </summary>
+	public static T label<T>(string name, GameObject parent) where T : MonoBehaviour {
+		T label = Build.ui(name, parent).AddComponent<T>();
+		Build.set(label, "label", Build.text("label", label.gameObject, "0"));
+		Build.set(label, "bg", Build.image("bg", label.gameObject));
+		return label;
+	}
+}
