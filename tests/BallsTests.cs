@@ -84,23 +84,35 @@ public class BallsTests {
 	}
 
 	/// <summary>
-	/// A ball that gets past Cyralia's racket into her Outside zone is the rival's point.
+	/// Presses on Cyralia, drags her by the given world offset and lets go.
+	/// </summary>
+	static void drag(Vector3 by){
+		Vector3 cyralia = GameObject.Find("Cyralia").transform.position;
+		Play.run("down " + screen(cyralia), "move " + screen(cyralia + by), "wait 0.5", "up " + screen(cyralia + by));
+	}
+
+	/// <summary>
+	/// A ball that gets past Cyralia's racket into her Outside zone is the rival's point; the serve
+	/// rises, so she waits at the bottom.
 	/// </summary>
 	[Theory]
 	[InlineData("PingPong")]
 	[InlineData("Tennis")]
 	public void aBallPastCyraliaIsTheRivalsPoint(string level){
 		open(level);
+		drag(new Vector3(0f, -5f));
 		Assert.True(Play.until(() => score("Rival").text == "1", 10f));
 		Assert.Equal("0", score("Cyralia").text);
 	}
 
+	/// <summary>
+	/// A serve that comes down in Cyralia's court is the rival's point; she waits at the back, where
+	/// no serve comes down to her hands.
+	/// </summary>
 	[Fact]
 	public void aServeThatLandsInCyraliasCourtIsTheRivalsPoint(){
 		open("Volleyball");
-		// She stands at the back, where no serve comes down to her hands.
-		Vector3 cyralia = GameObject.Find("Cyralia").transform.position;
-		Play.run("down " + screen(cyralia), "move " + screen(cyralia + new Vector3(5f, 0f)), "wait 1", "up " + screen(cyralia + new Vector3(5f, 0f)));
+		drag(new Vector3(5f, 0f));
 		Assert.True(Play.until(() => score("Rival").text == "1", 4f));
 		Assert.Equal("0", score("Cyralia").text);
 	}

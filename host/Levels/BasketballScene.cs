@@ -12,10 +12,10 @@ public static class BasketballScene {
 
 	public static void build(){
 		GameBase gameBase = Level.game("Basketball");
-		Build.sprite("Basketball", gameBase.gameStartScreen.tutorial.gameObject, 1.13f, -2.91f);
+		Build.sprite("Basketball", gameBase.gameStartScreen.tutorial.gameObject);
 		GameObject scene = gameBase.scene;
-		// Placed where the hand bone (at the figure's origin) holds the ball.
-		Basketball basketball = gameBase.basketball = Build.add<Basketball>("Cyralia", scene, -2.12f, -0.39f);
+		// On the figure, whose hand bone holds the ball before the throw.
+		Basketball basketball = gameBase.basketball = Build.add<Basketball>("Cyralia", scene);
 		basketball.gameBase = gameBase;
 		basketball.animBody = Build.add<SkeletonAnimation>("body", basketball.gameObject);
 		basketball.animArm = Build.add<SkeletonAnimation>("arm", basketball.gameObject);
@@ -36,11 +36,12 @@ public static class BasketballScene {
 	}
 
 	/// <summary>
-	/// A result sign: the score and the place, which the game moves in and out together.
+	/// A result sign: the score and the place, which the game moves in and out together. The place
+	/// reads "1." until the game sets it: the robot that leads at the start keeps it.
 	/// </summary>
 	static Text sign(string name, GameObject ui, out Text position){
 		GameObject sign = Build.ui(name + "Sign", ui);
-		position = Build.text("position", sign);
+		position = Build.text("position", sign, "1.");
 		return Build.text("result", sign);
 	}
 

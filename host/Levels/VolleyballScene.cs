@@ -43,10 +43,12 @@ public static class VolleyballScene {
 	}
 
 	/// <summary>
-	/// A rival that follows 3.5 left of the ball, so its hands reach out 3.5 to its right.
+	/// A rival that follows 3.5 left of the ball, so its hands reach out 3.5 to its right. They are
+	/// a unit lower than Cyralia's: a ball leaves hands flat, and at one height it could run to and
+	/// fro on both pairs at the net for ever.
 	/// </summary>
 	static VolleyballRival rival(string name, GameObject court, VolleyballBall ball, VolleyballPlayer cyralia){
-		VolleyballRival rival = Balls.player<VolleyballRival>(name, court, -5f, 6f, 2f, 0.4f, ball, true, 3.5f);
+		VolleyballRival rival = Balls.player<VolleyballRival>(name, court, -5f, 5f, 2f, 0.4f, ball, true, 3.5f);
 		rival.player = cyralia;
 		rival.volleyball = ball.volleyball;
 		rival.ballDistance = 4;
