@@ -14,6 +14,7 @@ public static class Boot {
 		cam.gameObject.AddComponent<ProCamera2D>();
 		cam.gameObject.AddComponent<ProCamera2DTransitionsFX>();
 		cam.gameObject.AddComponent<CheckMainCamera>();
+		Build.add<CameraBackground>("background", cam.gameObject, 0f, 0f, 20f).gameObject.AddComponent<SpriteRenderer>();
 		CameraDrag drag = cam.gameObject.AddComponent<CameraDrag>();
 		drag.targetCamera = cam;
 
