@@ -3,8 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 
-namespace UnityEngine {
-	public struct Vector2 : IEquatable<Vector2> {
+namespace UnityEngine
+{
+	public struct Vector2 : IEquatable<Vector2>
+	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
@@ -34,7 +36,8 @@ namespace UnityEngine {
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
 	}
 
-	public struct Vector3 : IEquatable<Vector3> {
+	public struct Vector3 : IEquatable<Vector3>
+	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
@@ -54,7 +57,8 @@ namespace UnityEngine {
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		/// <summary>Unsigned angle in degrees.</summary>
-		public static float Angle(Vector3 from, Vector3 to) {
+		public static float Angle(Vector3 from, Vector3 to)
+		{
 			float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
 			if (d < 1e-15f) return 0f;
 			float c = Mathf.Clamp((from.x * to.x + from.y * to.y + from.z * to.z) / d, -1f, 1f);
@@ -63,7 +67,8 @@ namespace UnityEngine {
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
 
 		/// <summary>Unity's critically damped spring, stepped by Time.deltaTime.</summary>
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime) {
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+		{
 			float dt = Time.deltaTime;
 			smoothTime = Math.Max(0.0001f, smoothTime);
 			float omega = 2f / smoothTime, k = omega * dt;
@@ -73,7 +78,8 @@ namespace UnityEngine {
 			currentVelocity = (currentVelocity - omega * temp) * exp;
 			Vector3 output = current - change + (change + temp) * exp;
 			Vector3 a = original - current, b = output - original;
-			if (a.x * b.x + a.y * b.y + a.z * b.z > 0f) {
+			if (a.x * b.x + a.y * b.y + a.z * b.z > 0f)
+			{
 				output = original;
 				currentVelocity = dt > 0f ? (output - original) / dt : zero;
 			}
@@ -96,14 +102,16 @@ namespace UnityEngine {
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 	}
 
-	public struct Quaternion {
+	public struct Quaternion
+	{
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
 		/// <summary>Degrees; rotates about Z, then X, then Y.</summary>
-		public static Quaternion Euler(float x, float y, float z) {
+		public static Quaternion Euler(float x, float y, float z)
+		{
 			double hx = x * Math.PI / 360.0, hy = y * Math.PI / 360.0, hz = z * Math.PI / 360.0;
 			var qx = new Quaternion((float)Math.Sin(hx), 0f, 0f, (float)Math.Cos(hx));
 			var qy = new Quaternion(0f, (float)Math.Sin(hy), 0f, (float)Math.Cos(hy));
@@ -113,53 +121,60 @@ namespace UnityEngine {
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
 		/// <summary>Degrees, each in 0..360.</summary>
-		public Vector3 eulerAngles {
-			get {
+		public Vector3 eulerAngles
+		{
+			get
+			{
 				double m02 = 2.0 * (x * z + w * y), m12 = 2.0 * (y * z - w * x), m22 = 1.0 - 2.0 * (x * x + y * y);
 				double m10 = 2.0 * (x * y + w * z), m11 = 1.0 - 2.0 * (x * x + z * z);
 				double m00 = 1.0 - 2.0 * (y * y + z * z), m20 = 2.0 * (x * z - w * y);
 				double cx = Math.Sqrt(m02 * m02 + m22 * m22), ax = Math.Atan2(-m12, cx), ay, az;
 				if (cx > 1e-6) { ay = Math.Atan2(m02, m22); az = Math.Atan2(m10, m11); }
 				else { ay = Math.Atan2(-m20, m00); az = 0.0; }
-				return new Vector3(Deg360(ax), Deg360(ay), Deg360(az));
+				return new Vector3(deg360(ax), deg360(ay), deg360(az));
 			}
 			set { this = Euler(value); }
 		}
-		static float Deg360(double rad) {
+		static float deg360(double rad)
+		{
 			float d = (float)(rad * 180.0 / Math.PI) % 360f + 0f;
 			if (d < 0f) d += 360f;
 			return d >= 360f ? 0f : d;
 		}
 
-		public static Quaternion Inverse(Quaternion q) {
+		public static Quaternion Inverse(Quaternion q)
+		{
 			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
 			return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : identity;
 		}
 
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+		{
 			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
+			if (dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+			return normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+		{
 			t = Mathf.Clamp01(t);
-			a = Normalize(a); b = Normalize(b);
-			float d = Dot(a, b);
+			a = normalize(a); b = normalize(b);
+			float d = dot(a, b);
 			if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
 			if (d > 0.9995f) return Lerp(a, b, t);
 			double th = Math.Acos(Math.Min(d, 1f)), s = Math.Sin(th);
 			float sa = (float)(Math.Sin((1 - t) * th) / s), sb = (float)(Math.Sin(t * th) / s);
-			return Normalize(new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb));
+			return normalize(new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb));
 		}
 
 		/// <summary>Z axis along forward, Y axis toward up.</summary>
-		public static Quaternion LookRotation(Vector3 forward, Vector3 up) {
+		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+		{
 			Vector3 f = forward.normalized;
 			if (f.sqrMagnitude == 0f) return identity;
-			Vector3 r = Cross(up, f).normalized;
-			if (r.sqrMagnitude == 0f) r = Cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.right, f).normalized;
-			Vector3 u = Cross(f, r);
+			Vector3 r = cross(up, f).normalized;
+			if (r.sqrMagnitude == 0f) r = cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.right, f).normalized;
+			Vector3 u = cross(f, r);
 			float m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z;
 			float tr = m00 + m11 + m22;
 			Quaternion q;
@@ -167,7 +182,7 @@ namespace UnityEngine {
 			else if (m00 > m11 && m00 > m22) { float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f; q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s); }
 			else if (m11 > m22) { float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f; q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s); }
 			else { float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f; q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s); }
-			return Normalize(q);
+			return normalize(q);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
@@ -176,22 +191,25 @@ namespace UnityEngine {
 			a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
 			a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 
-		public static Vector3 operator *(Quaternion q, Vector3 v) {
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
 			var u = new Vector3(q.x, q.y, q.z);
-			Vector3 t = 2f * Cross(u, v);
-			return v + q.w * t + Cross(u, t);
+			Vector3 t = 2f * cross(u, v);
+			return v + q.w * t + cross(u, t);
 		}
 
-		static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		static Quaternion Normalize(Quaternion q) {
-			float n = (float)Math.Sqrt(Dot(q, q));
+		static float dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+		static Vector3 cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		static Quaternion normalize(Quaternion q)
+		{
+			float n = (float)Math.Sqrt(dot(q, q));
 			return n < 1e-6f ? identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 	}
 
-	public struct Color : IEquatable<Color> {
+	public struct Color : IEquatable<Color>
+	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
@@ -201,11 +219,12 @@ namespace UnityEngine {
 		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
 		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-		public static implicit operator Color32(Color c) => new Color32(To255(c.r), To255(c.g), To255(c.b), To255(c.a));
-		static byte To255(float v) => (byte)Math.Round(Mathf.Clamp01(v) * 255f);
+		public static implicit operator Color32(Color c) => new Color32(to255(c.r), to255(c.g), to255(c.b), to255(c.a));
+		static byte to255(float v) => (byte)Math.Round(Mathf.Clamp01(v) * 255f);
 
 		/// <summary>Approximate, as in Unity.</summary>
-		public static bool operator ==(Color x, Color y) {
+		public static bool operator ==(Color x, Color y)
+		{
 			float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
 			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
 		}
@@ -216,12 +235,14 @@ namespace UnityEngine {
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
-	public struct Color32 {
+	public struct Color32
+	{
 		public byte r, g, b, a;
 		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	}
 
-	public struct Mathf {
+	public struct Mathf
+	{
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
@@ -258,13 +279,15 @@ namespace UnityEngine {
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 	}
 
-	public struct Rect {
+	public struct Rect
+	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
 	/// <summary>Axis-aligned box.</summary>
-	public struct Bounds {
+	public struct Bounds
+	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 		public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
@@ -278,7 +301,8 @@ namespace UnityEngine {
 			Math.Abs(center.z - o.center.z) <= extents.z + o.extents.z;
 	}
 
-	public static class Random {
+	public static class Random
+	{
 		static System.Random rng = new System.Random();
 		internal static void InitState(int seed) => rng = new System.Random(seed);
 
@@ -288,23 +312,28 @@ namespace UnityEngine {
 		public static int Range(int min, int max) => min == max ? min : min < max ? rng.Next(min, max) : rng.Next(max, min);
 	}
 
-	public class AnimationCurve {
+	public class AnimationCurve
+	{
 		readonly List<(float time, float value)> points = new List<(float, float)>();
 
 		/// <summary>Adds a key, kept in time order.</summary>
-		internal void AddKey(float time, float value) {
+		internal void AddKey(float time, float value)
+		{
 			int i = 0;
 			while (i < points.Count && points[i].time <= time) i++;
 			points.Insert(i, (time, value));
 		}
 
 		/// <summary>Linear between keys, clamped at the ends; with no keys, time clamped to 0..1.</summary>
-		public float Evaluate(float time) {
+		public float Evaluate(float time)
+		{
 			if (points.Count == 0) return Mathf.Clamp01(time);
 			if (time <= points[0].time) return points[0].value;
-			for (int i = 1; i < points.Count; i++) {
+			for (int i = 1; i < points.Count; i++)
+			{
 				var (t1, v1) = points[i];
-				if (time <= t1) {
+				if (time <= t1)
+				{
 					var (t0, v0) = points[i - 1];
 					return t1 > t0 ? v0 + (v1 - v0) * (time - t0) / (t1 - t0) : v1;
 				}
