@@ -15,10 +15,8 @@ public class BallsTests {
 	/// Opens the level and presses its start button; two seconds later the game is on.
 	/// </summary>
 	static void open(string level){
-		Play.start();
-		Play.openOverview();
-		Play.openLevel(level);
-		Play.run("press GameStartButton", "wait 2");
+		Play.startGame(level);
+		Play.run("wait 2");
 	}
 
 	/// <summary>

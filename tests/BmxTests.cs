@@ -14,16 +14,9 @@ public class BmxTests {
 		return (512f + x * 76.8f) + " " + (384f + y * 76.8f);
 	}
 
-	static void startLevel(string level){
-		Play.start();
-		Play.openOverview();
-		Play.openLevel(level);
-		Play.run("press GameStartButton");
-	}
-
 	[Fact]
 	public void bmxHeldDownWinsGold(){
-		startLevel("BMX");
+		Play.startGame("BMX");
 		Play.run("down 512 384");
 		Assert.True(Play.until(() => Play.medal("BMX") != null, 30));
 		Assert.Equal("GoldMedal", Play.medal("BMX"));
@@ -33,7 +26,7 @@ public class BmxTests {
 
 	[Fact]
 	public void bmxWithoutPressingCyraliaComesLast(){
-		startLevel("BMX");
+		Play.startGame("BMX");
 		Assert.True(Play.until(() => Play.medal("BMX") != null, 30));
 		Assert.Equal("BronzeMedal", Play.medal("BMX"));
 		GameBase game = GameObject.Find("Game").GetComponent<GameBase>();
@@ -45,7 +38,7 @@ public class BmxTests {
 
 	[Fact]
 	public void sportgymnastikLoopsTraceFormsToAMedal(){
-		startLevel("Sportgymnastik");
+		Play.startGame("Sportgymnastik");
 		Play.run("wait 4", "down " + at(-3.25f, 1f));
 		// Each loop runs along the top form and back along the bottom one, whichever is shown.
 		for(int loop = 0; loop < 4; loop++){
@@ -63,7 +56,7 @@ public class BmxTests {
 
 	[Fact]
 	public void sportgymnastikFormLeftAtAReachedSegmentStartsAgain(){
-		startLevel("Sportgymnastik");
+		Play.startGame("Sportgymnastik");
 		Play.run("wait 4");
 		bool top = GameObject.Find("FormTop");
 		float y = top ? 1f : -1f, dir = top ? 1f : -1f, start = top ? -3.25f : -0.75f;

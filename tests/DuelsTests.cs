@@ -14,10 +14,7 @@ public class DuelsTests {
 	/// </summary>
 	static void startDuel(string level, string zone){
 		Random.InitState(1);
-		Play.start();
-		Play.openOverview();
-		Play.openLevel(level);
-		Play.run("press GameStartButton");
+		Play.startGame(level);
 		Assert.True(Play.until(() => GameObject.Find(zone), 10f));
 	}
 

@@ -44,6 +44,16 @@ public static class Play {
 	}
 
 	/// <summary>
+	/// From the program's start to the game: the overview, the level, its start button.
+	/// </summary>
+	public static void startGame(string level){
+		start();
+		openOverview();
+		openLevel(level);
+		run("press GameStartButton");
+	}
+
+	/// <summary>
 	/// The medal that Main has registered for a level, or null.
 	/// </summary>
 	public static string medal(string level){

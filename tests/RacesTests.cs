@@ -13,11 +13,8 @@ public class RacesTests {
 	/// Opens the level from the program's start (rivals' luck seeded) and presses its start button.
 	/// </summary>
 	private static GameBase start(string level){
-		Play.start();
 		UnityEngine.Random.InitState(1);
-		Play.openOverview();
-		Play.openLevel(level);
-		Play.run("press GameStartButton");
+		Play.startGame(level);
 		return GameObject.Find("Game").GetComponent<GameBase>();
 	}
 

@@ -13,10 +13,8 @@ public class ThrowsTests {
 	/// Opens the locked level by the overview's own call and starts the game from its start button.
 	/// </summary>
 	static void startGame(string level){
-		Play.start();
-		Play.openOverview();
-		Play.openLevel(level);
-		Play.run("press GameStartButton", "wait 3");
+		Play.startGame(level);
+		Play.run("wait 3");
 	}
 
 	static string label(string sign){

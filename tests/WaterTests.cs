@@ -14,10 +14,7 @@ public class WaterTests {
 	/// Opens the locked level by the overview's own call and taps its start button.
 	/// </summary>
 	static T open<T>(string level, string gameObject) where T : Component {
-		Play.start();
-		Play.openOverview();
-		Play.openLevel(level);
-		Play.run("press GameStartButton");
+		Play.startGame(level);
 		return GameObject.Find("Game").transform.Find("scene").Find(gameObject).GetComponent<T>();
 	}
 
