@@ -43,6 +43,24 @@ public static class Build {
 	}
 
 	/// <summary>
+	/// A box collider of a size on an object, a trigger unless told otherwise.
+	/// </summary>
+	public static BoxCollider2D box(GameObject on, float width, float height, bool trigger = true){
+		BoxCollider2D box = on.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(width, height);
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	/// <summary>
+	/// A named object at a place with a box collider, such as a zone or line that the code tells by
+	/// its name.
+	/// </summary>
+	public static BoxCollider2D box(string name, GameObject parent, float x, float y, float width, float height, bool trigger = true){
+		return box(go(name, parent, x, y), width, height, trigger);
+	}
+
+	/// <summary>
 	/// A button with the parts ButtonBase scales: outline, face and icon.
 	/// </summary>
 	public static T button<T>(string name, GameObject parent, float x = 0f, float y = 0f) where T : ButtonBase {
@@ -51,6 +69,16 @@ public static class Build {
 		b.face = image("face", b.gameObject).gameObject;
 		b.icon = image("icon", b.gameObject).gameObject;
 		return b;
+	}
+
+	/// <summary>
+	/// A score label of a duel or ball game: its text, starting at 0, and its background.
+	/// </summary>
+	public static T scoreLabel<T>(string name, GameObject holder) where T : MonoBehaviour {
+		T label = ui(name, holder).AddComponent<T>();
+		set(label, "label", text("label", label.gameObject, "0"));
+		set(label, "bg", image("bg", label.gameObject));
+		return label;
 	}
 
 	/// <summary>

@@ -68,7 +68,7 @@ public static class Program {
 	/// A tap on a named active object, through the event system; without a position, at the object.
 	/// </summary>
 	public static void press(string name, Vector2? position){
-		GameObject target = Player.find(name);
+		GameObject target = GameObject.Find(name);
 		if(!target){
 			Console.WriteLine("No active object named " + name);
 			return;
@@ -82,7 +82,7 @@ public static class Program {
 	/// mouse moved to the end over half a second, pointer up there.
 	/// </summary>
 	public static void drag(string name, Vector2 from, Vector2 to){
-		GameObject target = Player.find(name);
+		GameObject target = GameObject.Find(name);
 		if(!target){
 			Console.WriteLine("No active object named " + name);
 			return;

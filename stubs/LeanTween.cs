@@ -339,7 +339,4 @@ public static class LeanTween
 		if (ReferenceEquals(go, null)) return;
 		foreach (LTDescr t in tweens) if (ReferenceEquals(t.gameObject, go)) t.paused = paused;
 	}
-
-	/// <summary>The tweens alive, for the harness's checks.</summary>
-	internal static int count { get { return tweens.Count; } }
 }

@@ -88,8 +88,6 @@ namespace Stubs
 			if (activeScene == null) activeScene = scene;
 		}
 
-		public static bool hasScene(string name) { return sceneBuilders.ContainsKey(name); }
-
 		internal static Scene buildScene(string name)
 		{
 			Scene scene = new Scene { name = name };
@@ -490,9 +488,6 @@ namespace Stubs
 			try { action(); }
 			catch (Exception e) { errors++; log.WriteLine("Exception in " + c.GetType().Name + "." + message + ": " + e); }
 		}
-
-		/// <summary>The active object of that name, in every loaded scene.</summary>
-		public static GameObject find(string name) { return GameObject.Find(name); }
 
 		/// <summary>Every live root object, for the host's show command.</summary>
 		public static List<GameObject> roots()

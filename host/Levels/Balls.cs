@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// What the ball games share: the ball with its shadow and image, the players with their racket
-/// collider and figure, the zones that decide a point, and the score labels.
+/// collider and figure, and the tutorial's holder.
 /// </summary>
 public static class Balls {
 
@@ -34,25 +34,11 @@ public static class Balls {
 			player.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 			racket = Build.go("Racket", racket, racketX);
 		}
-		Build.set(player, "racketCollider", zone(racket, width, height, false));
+		Build.set(player, "racketCollider", Build.box(racket, width, height, false));
 		Build.set(player, "skeletonAnimation", Build.add<SkeletonAnimation>("skeleton", player.gameObject));
 		Build.set(player, "ball", ball);
 		Build.set(player, "isRival", isRival);
 		return player;
-	}
-
-	public static BoxCollider2D zone(GameObject on, float width, float height, bool trigger = true){
-		BoxCollider2D box = on.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(width, height);
-		box.isTrigger = trigger;
-		return box;
-	}
-
-	/// <summary>
-	/// A named zone of the court that the code tells by its name.
-	/// </summary>
-	public static BoxCollider2D zone(string name, GameObject parent, float x, float y, float width, float height, bool trigger = true){
-		return zone(Build.go(name, parent, x, y), width, height, trigger);
 	}
 
 	/// <summary>
@@ -61,15 +47,5 @@ public static class Balls {
 	public static void tutorialHolder(GameBase gameBase){
 		Tutorial tutorial = gameBase.gameStartScreen.tutorial;
 		tutorial.skeletonHolder.transform.SetParent(Build.go("CyraliaHolder", tutorial.gameObject).transform);
-	}
-
-	/// <summary>
-	/// A score label (PongLabel or TennisLabel) with its text and background.
-	/// </summary>
-	public static T label<T>(string name, GameObject parent) where T : MonoBehaviour {
-		T label = Build.ui(name, parent).AddComponent<T>();
-		Build.set(label, "label", Build.text("label", label.gameObject, "0"));
-		Build.set(label, "bg", Build.image("bg", label.gameObject));
-		return label;
 	}
 }

@@ -22,8 +22,8 @@ public static class BasketballScene {
 		basketball.animLegs = Build.add<SkeletonAnimation>("legs", basketball.gameObject);
 		basketball.net = Build.sprite("Net", scene, 4.3f, 1.8f).gameObject;
 		basketball.netScaleCurve = new AnimationCurve();
-		Balls.zone("Goal", scene, 4.3f, 1.8f, 0.8f, 0.3f);
-		Balls.zone("ShotBehaviour", scene, 0f, -4f, 60f, 2f, false);
+		Build.box("Goal", scene, 4.3f, 1.8f, 0.8f, 0.3f);
+		Build.box("ShotBehaviour", scene, 0f, -4f, 60f, 2f, false);
 		GameObject ui = Build.ui("UI", scene);
 		basketball.UiSignHeinResult = sign("Hein", ui, out basketball.UiSignHeinPosition);
 		basketball.UiSignHinnerkResult = sign("Hinnerk", ui, out basketball.UiSignHinnerkPosition);

@@ -8,9 +8,9 @@ public static class BikeScene {
 		// A wheel of radius 1/(40 deg2rad) rolls at a speed that setSpeed's velocity * 40 gives
 		// back as the motor's speed.
 		GameBase gameBase = Races.race("Bike", 150f, 1.43f, "spinning", "idle", "brake");
-		Races.trigger("StartBikeIdle", gameBase.scene, 60f, 0f, 10f);
-		Races.trigger("StopBikeIdle", gameBase.scene, 80f, 0f, 10f);
-		Races.trigger("LastIncrease", gameBase.scene, 130f, 0f, 10f);
+		Build.box("StartBikeIdle", gameBase.scene, 60f, 0f, 0.2f, 10f);
+		Build.box("StopBikeIdle", gameBase.scene, 80f, 0f, 0.2f, 10f);
+		Build.box("LastIncrease", gameBase.scene, 130f, 0f, 0.2f, 10f);
 		Races.raceResultPanel(gameBase);
 	}
 }

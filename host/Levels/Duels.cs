@@ -2,8 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 
 /// <summary>
-/// What Fencing and Karate share: the fighters on their grid, the score labels and the tap zone
-/// in the UI holder that the game shows while a set is fought.
+/// What Fencing and Karate share: the fighters on their grid.
 /// </summary>
 public static class Duels {
 
@@ -23,15 +22,5 @@ public static class Duels {
 		Build.set(fighter, "defenseAnim", Build.add<Animator>("defense", fighter.gameObject));
 		Build.set(fighter, "isRival", isRival);
 		return fighter;
-	}
-
-	/// <summary>
-	/// A score label with its text and background.
-	/// </summary>
-	public static T label<T>(string name, GameObject holder) where T : MonoBehaviour {
-		T label = Build.ui(name, holder).AddComponent<T>();
-		Build.set(label, "label", Build.text("label", label.gameObject, "0"));
-		Build.set(label, "bg", Build.image("bg", label.gameObject));
-		return label;
 	}
 }

@@ -11,8 +11,8 @@ public static class FencingScene {
 		gameBase.fencing = fencing;
 		fencing.gameBase = gameBase;
 		fencing.UIHolder = Build.ui("UIHolder", fencing.gameObject);
-		fencing.cyraliaResultLabel = Duels.label<FencerLabel>("CyraliaResultLabel", fencing.UIHolder);
-		fencing.rivalResultLabel = Duels.label<FencerLabel>("RivalResultLabel", fencing.UIHolder);
+		fencing.cyraliaResultLabel = Build.scoreLabel<FencerLabel>("CyraliaResultLabel", fencing.UIHolder);
+		fencing.rivalResultLabel = Build.scoreLabel<FencerLabel>("RivalResultLabel", fencing.UIHolder);
 		fencing.cyralia = Duels.fighter<Fencer>("Cyralia", fencing, "fencing", Duels.cyraliaCell, false);
 		fencing.hein = rival("Hein", fencing);
 		fencing.hinnerk = rival("Hinnerk", fencing);

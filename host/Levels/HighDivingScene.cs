@@ -26,8 +26,8 @@ public static class HighDivingScene {
 		diver.waterSplashes = Build.go("WaterSplashes", scene, 0f, -1f).transform;
 		diver.splashAnimation = Water.figure("splash", diver.waterSplashes.gameObject);
 		diver.splashAnimation.gameObject.SetActive(false);
-		diver.waterSurface = Water.trigger("WaterSurface", scene, 0f, -1f, 20f, 0.2f);
-		diver.poolCollider = Water.trigger("PoolCollider", scene, 0f, -3f, 20f, 0.2f);
+		diver.waterSurface = Build.box("WaterSurface", scene, 0f, -1f, 20f, 0.2f);
+		diver.poolCollider = Build.box("PoolCollider", scene, 0f, -3f, 20f, 0.2f);
 		diver.splashSmall = Build.add<ParticleSystem>("splashSmall", diver.waterSplashes.gameObject);
 		diver.splashMedium = Build.add<ParticleSystem>("splashMedium", diver.waterSplashes.gameObject);
 		diver.splashLarge = Build.add<ParticleSystem>("splashLarge", diver.waterSplashes.gameObject);

@@ -11,8 +11,8 @@ public static class KarateScene {
 		gameBase.karate = karate;
 		karate.gameBase = gameBase;
 		karate.UIHolder = Build.ui("UIHolder", karate.gameObject);
-		karate.cyraliaResultLabel = Duels.label<FighterLabel>("CyraliaResultLabel", karate.UIHolder);
-		karate.rivalResultLabel = Duels.label<FighterLabel>("RivalResultLabel", karate.UIHolder);
+		karate.cyraliaResultLabel = Build.scoreLabel<FighterLabel>("CyraliaResultLabel", karate.UIHolder);
+		karate.rivalResultLabel = Build.scoreLabel<FighterLabel>("RivalResultLabel", karate.UIHolder);
 		karate.cyralia = Duels.fighter<Fighter>("Cyralia", karate, "karate", Duels.cyraliaCell, false);
 		karate.hein = rival("Hein", karate);
 		karate.hinnerk = rival("Hinnerk", karate);

@@ -32,10 +32,10 @@ public static class KayakScene {
 		for(int i = 0; i < gateY.Length; i++){
 			GameObject gate = Build.go("Gate" + (i + 1), scene, 10f + i * 14f, gateY[i]);
 			gate.AddComponent<KayakGate>();
-			Water.trigger("inside", gate, 0f, 0f, 1f, 4f);
-			Water.trigger("outside", gate, 0f, 7f, 1f, 10f);
-			Water.trigger("outside", gate, 0f, -7f, 1f, 10f);
+			Build.box("inside", gate, 0f, 0f, 1f, 4f);
+			Build.box("outside", gate, 0f, 7f, 1f, 10f);
+			Build.box("outside", gate, 0f, -7f, 1f, 10f);
 		}
-		Water.trigger("Finish", scene, 52f, 0f, 1f, 20f);
+		Build.box("Finish", scene, 52f, 0f, 1f, 20f);
 	}
 }

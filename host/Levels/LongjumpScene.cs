@@ -24,8 +24,8 @@ public static class LongjumpScene {
 		foreach(string curve in new[] { "runCurve", "jumpCurveX", "jumpCurveY", "jumpCurveWrong01", "jumpCurveWrong02", "jumpCurveWrong03" }) Build.set(jumper, curve, new AnimationCurve());
 		gameBase.longjump = jumper;
 
-		Water.trigger("jumpZone", scene, -2.25f, -2f, 4.5f, 1f);
-		for(int i = 1; i <= 3; i++) Water.trigger("zone0" + i, scene, -0.5f - (i - 1), -2f, 1f, 1f);
+		Build.box("jumpZone", scene, -2.25f, -2f, 4.5f, 1f);
+		for(int i = 1; i <= 3; i++) Build.box("zone0" + i, scene, -0.5f - (i - 1), -2f, 1f, 1f);
 
 		// The placeholder art's landing events, which play the landing sounds.
 		AnimationState.eventsOf["longjump_03_jump_right"] = "hit";

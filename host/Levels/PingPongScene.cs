@@ -12,8 +12,8 @@ public static class PingPongScene {
 		Pong pong = gameBase.pong = Build.add<Pong>("Pong", scene);
 		pong.gameBase = gameBase;
 		pong.UIHolder = Build.ui("UIHolder", scene);
-		pong.cyraliaResultLabel = Balls.label<PongLabel>("CyraliaResult", pong.UIHolder);
-		pong.rivalResultLabel = Balls.label<PongLabel>("RivalResult", pong.UIHolder);
+		pong.cyraliaResultLabel = Build.scoreLabel<PongLabel>("CyraliaResult", pong.UIHolder);
+		pong.rivalResultLabel = Build.scoreLabel<PongLabel>("RivalResult", pong.UIHolder);
 		// The serve starts left of the net (nullPos is half its distance) and always rises.
 		PongBall ball = pong.ball = Balls.ball<PongBall>(scene, -8f, -3f, 0.2f, 0f);
 		ball.pong = pong;
@@ -21,8 +21,8 @@ public static class PingPongScene {
 		pong.cyralia = ball.player = racket<PongPlayer>("Cyralia", scene, 8.5f, ball, top, bottom, false);
 		pong.hein = racket<PongRival>("Hein", scene, -8.5f, ball, top, bottom, true);
 		pong.hinnerk = racket<PongRival>("Hinnerk", scene, -8.5f, ball, top, bottom, true);
-		Balls.zone("OutsideCyralia", scene, 11f, 0f, 1f, 200f);
-		Balls.zone("OutsideRival", scene, -11f, 0f, 1f, 200f);
+		Build.box("OutsideCyralia", scene, 11f, 0f, 1f, 200f);
+		Build.box("OutsideRival", scene, -11f, 0f, 1f, 200f);
 	}
 
 	/// <summary>
@@ -30,7 +30,7 @@ public static class PingPongScene {
 	/// </summary>
 	static T racket<T>(string name, GameObject scene, float x, PongBall ball, GameObject top, GameObject bottom, bool isRival) where T : PongPlayerBase {
 		T racket = Balls.player<T>(name, scene, x, 0f, 0.4f, 2.4f, ball, isRival);
-		racket.racketTrigger = Balls.zone(racket.gameObject, 1.2f, 3f);
+		racket.racketTrigger = Build.box(racket.gameObject, 1.2f, 3f);
 		racket.topBorder = top;
 		racket.bottomBorder = bottom;
 		return racket;

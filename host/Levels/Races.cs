@@ -28,7 +28,7 @@ public static class Races {
 		gameBase.hinnerk = racer(gameBase, "Hinnerk", lanes[2], radius, sounds);
 		gameBase.rivals.Add(gameBase.hein);
 		gameBase.rivals.Add(gameBase.hinnerk);
-		trigger("Finish", gameBase.scene, finishX, 0f, 10f);
+		Build.box("Finish", gameBase.scene, finishX, 0f, 0.2f, 10f);
 		return gameBase;
 	}
 
@@ -57,16 +57,6 @@ public static class Races {
 	}
 
 	/// <summary>
-	/// A trigger line across the given height.
-	/// </summary>
-	public static BoxCollider2D trigger(string name, GameObject parent, float x, float y, float height = 1f){
-		BoxCollider2D box = Build.add<BoxCollider2D>(name, parent, x, y);
-		box.size = new Vector2(0.2f, height);
-		box.isTrigger = true;
-		return box;
-	}
-
-	/// <summary>
 	/// A hurdle at x on each lane, with the trigger where rivals jump and the one where a racer
 	/// crashes; the end trigger behind the last.
 	/// </summary>
@@ -77,11 +67,11 @@ public static class Races {
 				hurdle.animName = "crash";
 				hurdle.gameObject.AddComponent<SkeletonAnimation>();
 				if(name == "Hedge") hurdle.gameObject.AddComponent<Hedge>();
-				trigger("hurdleStartTrigger", hurdle.gameObject, -2f, 0f);
-				trigger("hurdleCrashTrigger", hurdle.gameObject, 0f, 0f);
+				Build.box("hurdleStartTrigger", hurdle.gameObject, -2f, 0f, 0.2f, 1f);
+				Build.box("hurdleCrashTrigger", hurdle.gameObject, 0f, 0f, 0.2f, 1f);
 			}
 		}
-		trigger("EndTrigger", gameBase.scene, endX, 0f, 10f);
+		Build.box("EndTrigger", gameBase.scene, endX, 0f, 0.2f, 10f);
 	}
 
 	/// <summary>

@@ -14,8 +14,8 @@ public static class TennisScene {
 		Tennis tennis = gameBase.tennis = Build.add<Tennis>("Tennis", scene);
 		tennis.gameBase = gameBase;
 		tennis.UIHolder = Build.ui("UIHolder", scene);
-		tennis.cyraliaResultLabel = Balls.label<TennisLabel>("CyraliaResult", tennis.UIHolder);
-		tennis.rivalResultLabel = Balls.label<TennisLabel>("RivalResult", tennis.UIHolder);
+		tennis.cyraliaResultLabel = Build.scoreLabel<TennisLabel>("CyraliaResult", tennis.UIHolder);
+		tennis.rivalResultLabel = Build.scoreLabel<TennisLabel>("RivalResult", tennis.UIHolder);
 		// The serve is tossed up from left of the net (nullPos is half its distance).
 		TennisBall ball = tennis.ball = Balls.ball<TennisBall>(scene, -8f, -2f, 0.2f, 0f);
 		ball.tennis = tennis;
@@ -27,8 +27,8 @@ public static class TennisScene {
 		tennis.hein = player<TennisRival>("Hein", scene, -8.5f, ball, top, bottom, true);
 		tennis.hinnerk = player<TennisRival>("Hinnerk", scene, -8.5f, ball, top, bottom, true);
 		tennis.hein.player = tennis.hinnerk.player = cyralia;
-		Balls.zone("OutsideCyralia", scene, 11f, 0f, 1f, 200f);
-		Balls.zone("OutsideRival", scene, -11f, 0f, 1f, 200f);
+		Build.box("OutsideCyralia", scene, 11f, 0f, 1f, 200f);
+		Build.box("OutsideRival", scene, -11f, 0f, 1f, 200f);
 	}
 
 	/// <summary>
@@ -40,7 +40,7 @@ public static class TennisScene {
 		trigger.isRival = isRival;
 		trigger.player = player as TennisPlayer;
 		trigger.rival = player as TennisRival;
-		player.topTrigger = Balls.zone(trigger.gameObject, 1.2f, 3f);
+		player.topTrigger = Build.box(trigger.gameObject, 1.2f, 3f);
 		player.topBorder = top;
 		player.bottomBorder = bottom;
 		return player;

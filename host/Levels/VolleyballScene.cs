@@ -14,8 +14,8 @@ public static class VolleyballScene {
 		Volleyball volleyball = gameBase.volleyball = Build.add<Volleyball>("Volleyball", gameBase.scene);
 		volleyball.gameBase = gameBase;
 		volleyball.UIHolder = Build.ui("UIHolder", gameBase.scene);
-		volleyball.cyraliaResultLabel = Balls.label<PongLabel>("CyraliaResult", volleyball.UIHolder);
-		volleyball.rivalResultLabel = Balls.label<PongLabel>("RivalResult", volleyball.UIHolder);
+		volleyball.cyraliaResultLabel = Build.scoreLabel<PongLabel>("CyraliaResult", volleyball.UIHolder);
+		volleyball.rivalResultLabel = Build.scoreLabel<PongLabel>("RivalResult", volleyball.UIHolder);
 		GameObject court = Build.go("Court", gameBase.scene, 0f, -6f);
 		VolleyballBall ball = volleyball.ball = Balls.ball<VolleyballBall>(court, -8f, 4f, 0.3f, 5f);
 		ball.volleyball = volleyball;
@@ -25,14 +25,14 @@ public static class VolleyballScene {
 		ball.colliderList = new List<Collider2D>();
 		foreach(string side in new[] { "Cyralia", "Rival" }){
 			float x = side == "Cyralia" ? 1f : -1f;
-			ball.colliderList.Add(Balls.zone("Inside" + side, court, 5f * x, 0.15f, 10f, 0.3f));
-			ball.colliderList.Add(Balls.zone("Outside" + side, court, 25f * x, 0.15f, 30f, 0.3f));
+			ball.colliderList.Add(Build.box("Inside" + side, court, 5f * x, 0.15f, 10f, 0.3f));
+			ball.colliderList.Add(Build.box("Outside" + side, court, 25f * x, 0.15f, 30f, 0.3f));
 		}
-		ball.colliderList.Add(Balls.zone("Net", court, 0f, 2.75f, 0.2f, 2.5f));
-		BoxCollider2D under = Balls.zone("netBottom", court, 0f, 0.9f, 0.2f, 1.1f);
+		ball.colliderList.Add(Build.box("Net", court, 0f, 2.75f, 0.2f, 2.5f));
+		BoxCollider2D under = Build.box("netBottom", court, 0f, 0.9f, 0.2f, 1.1f);
 		under.gameObject.AddComponent<VolleyballTrigger>();
 		ball.colliderList.Add(under);
-		Balls.zone("Ground", court, 0f, -1f, 60f, 2f, false);
+		Build.box("Ground", court, 0f, -1f, 60f, 2f, false);
 
 		// Each player's object is at the height of its hands, which play the ball.
 		VolleyballPlayer cyralia = volleyball.cyralia = ball.player = Balls.player<VolleyballPlayer>("Cyralia", court, 5f, 6f, 2f, 0.4f, ball, false);

@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 
 /// <summary>
-/// What the water and jump levels share: a Spine figure, a trigger box, a body and a pistol.
+/// What the water and jump levels share: a Spine figure, a body and a pistol.
 /// </summary>
 public static class Water {
 
@@ -10,13 +10,6 @@ public static class Water {
 		SkeletonAnimation skeleton = Build.add<SkeletonAnimation>(name, parent, x, y);
 		skeleton.gameObject.AddComponent<MeshRenderer>();
 		return skeleton;
-	}
-
-	public static BoxCollider2D trigger(string name, GameObject parent, float x, float y, float width, float height){
-		BoxCollider2D box = Build.add<BoxCollider2D>(name, parent, x, y);
-		box.size = new Vector2(width, height);
-		box.isTrigger = true;
-		return box;
 	}
 
 	/// <summary>
