@@ -98,8 +98,7 @@ public class GameController : MonoBehaviour {
             gameBase.runningInList.Add(positions[1]);
 			gameBase.runningInList.Add ("Hinnerk");
         }
-		// If both opponents are still racing, they are ordered by how far along x they are. When
-		// their x values are equal, neither is added.
+		// If both opponents are still racing, they are ordered by how far along x they are.
 		if (!opponent01.finished && !opponent02.finished) {
 
             gameBase.runningInList.Add("Cyralia");
@@ -107,7 +106,7 @@ public class GameController : MonoBehaviour {
                 gameBase.runningInList.Add("Hinnerk");
                 gameBase.runningInList.Add("Hein");
             }
-            if (opponent01.gameObject.transform.position.x < opponent02.gameObject.transform.position.x)
+            if (opponent01.gameObject.transform.position.x <= opponent02.gameObject.transform.position.x)
             {
                 gameBase.runningInList.Add("Hein");
                 gameBase.runningInList.Add("Hinnerk");

@@ -236,15 +236,14 @@ public class PointBehaviour : MonoBehaviour
         else if(podiumPosCyralia == 2) medal = "SilverMedal";
         else  medal = "BronzeMedal";
 
-        // Order is built by inserting ahead of or behind "Cyralia". When Hinnerk ties with the
-        // player or with Hein, none of the three branches adds Hinnerk.
+        // Order is built by inserting ahead of or behind "Cyralia".
         gameBase.runningInList.Add("Cyralia");
 
         if(rndHein > totalPoints) gameBase.runningInList.Insert(0, "Hein");
         else gameBase.runningInList.Add("Hein");
         if(rndHinnerk > totalPoints && rndHinnerk > rndHein)  gameBase.runningInList.Insert(0, "Hinnerk");
-        else if(rndHinnerk > totalPoints && rndHinnerk < rndHein || rndHinnerk < totalPoints && rndHinnerk > rndHein)  gameBase.runningInList.Insert(1, "Hinnerk");
-        else if(rndHinnerk < totalPoints && rndHinnerk < rndHein) gameBase.runningInList.Add("Hinnerk");
+        else if(rndHinnerk > totalPoints && rndHinnerk <= rndHein || rndHinnerk <= totalPoints && rndHinnerk > rndHein)  gameBase.runningInList.Insert(1, "Hinnerk");
+        else if(rndHinnerk <= totalPoints && rndHinnerk <= rndHein) gameBase.runningInList.Add("Hinnerk");
 
         gameBase.cyraliaPosition = podiumPosCyralia;
 

@@ -20,6 +20,7 @@ public class BmxTests {
 		Play.run("down 512 384");
 		Assert.True(Play.until(() => Play.medal("BMX") != null, 30));
 		Assert.Equal("GoldMedal", Play.medal("BMX"));
+		Assert.Equal(3, GameObject.Find("Game").GetComponent<GameBase>().runningInList.Count);
 		Assert.True(Play.until(() => GameObject.Find("Podium"), 5));
 		Assert.Equal(0, Player.errors);
 	}
@@ -50,6 +51,7 @@ public class BmxTests {
 		Play.run("up " + at(-3.25f, 1f));
 		Assert.True(Play.until(() => Play.medal("Sportgymnastik") != null, 35));
 		Assert.Equal("GoldMedal", Play.medal("Sportgymnastik"));
+		Assert.Equal(3, GameObject.Find("Game").GetComponent<GameBase>().runningInList.Count);
 		Assert.True(Play.until(() => GameObject.Find("Podium"), 5));
 		Assert.Equal(0, Player.errors);
 	}
