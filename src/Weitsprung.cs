@@ -181,9 +181,9 @@ public class Weitsprung : MonoBehaviour
             {
                 if(transform.position.x - mark.transform.position.x > 0)
                 {
-                    SoundFX.setVolume(0, "finalApplause", "SFX");
-                    SoundFX.playSound("finalApplause", "SFX");
-                    SoundFX.fadeToVolume(0.38f, 2f, "finalApplause", "SFX");
+                    SoundFX.setVolume(0, "finalApplaus", "SFX");
+                    SoundFX.playSound("finalApplaus", "SFX");
+                    SoundFX.fadeToVolume(0.38f, 2f, "finalApplaus", "SFX");
                 }
             }
 
