@@ -77,8 +77,8 @@ public class TrampolinBehaviour : MonoBehaviour {
             this.heinJumpHeight = Random.Range(23, 43);
         }
 
-        // A rival's flag sits where Cyralia's would after the same rise from resting on the mat.
-        this.extentY = cyraliaSpine.bounds.extents.y;
+        // extentY is still 0 here because prepare sets it later, so the rival flags sit exactly at
+        // the mat height plus the jump height.
         fahneHinnerk.transform.position = new Vector3(fahneHinnerk.transform.position.x, this.tuch.transform.position.y + extentY + hinnerkJumpHeight + extentY, 0);
 
         fahneHein.transform.position = new Vector3(fahneHein.transform.position.x, this.tuch.transform.position.y + extentY + heinJumpHeight + extentY, 0);
