@@ -3,6 +3,8 @@ using Stubs;
 using UnityEngine;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The start, the start page, the level overview and the game's own helpers, from the program's
 /// start as a person plays it.
