@@ -1,5 +1,6 @@
 // Stand-in for ProCamera2D: the camera component, and the transitions whose pinhole takes a fixed
-// time before its Ended handler is called. Nothing is drawn.
+// time before its Ended handler is called. There is one pinhole: a transition that starts replaces
+// the one running, whose Ended handler then doesn't fire. Nothing is drawn.
 using System;
 using UnityEngine;
 
@@ -19,21 +20,20 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 		public Action OnTransitionExitEnded;
 		public Action OnTransitionEnterEnded;
 		public static ProCamera2DTransitionsFX Instance;
-		float exitLeft = -1f, enterLeft = -1f;
+		float left = -1f;
+		bool entering;
 
 		void Awake() { Instance = this; }
 
-		public void TransitionExit() { exitLeft = duration; }
+		public void TransitionExit() { left = duration; entering = false; }
 
-		public void TransitionEnter() { enterLeft = duration; }
+		public void TransitionEnter() { left = duration; entering = true; }
 
 		void Update()
 		{
-			if (exitLeft >= 0f && (exitLeft -= Time.deltaTime) < 0f && OnTransitionExitEnded != null) OnTransitionExitEnded();
-			if (enterLeft >= 0f && (enterLeft -= Time.deltaTime) < 0f && OnTransitionEnterEnded != null) OnTransitionEnterEnded();
+			if (left < 0f || (left -= Time.deltaTime) >= 0f) return;
+			Action ended = entering ? OnTransitionEnterEnded : OnTransitionExitEnded;
+			if (ended != null) ended();
 		}
 	}
-
-	/// <summary>ProCamera2D's own helpers; the game calls none of them.</summary>
-	public static class Utils { }
 }
