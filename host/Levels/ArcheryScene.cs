@@ -18,8 +18,10 @@ public static class ArcheryScene {
 		tutorial.skeletonAnimation.transform.SetParent(tutorialBody.transform);
 
 		// The ground carries the game: an arrow that reaches it misses, and its area takes the drag.
+		// It reaches past x 110: the strongest arrow (force 1625, 32.5 units a second) shot at the
+		// steepest aim (45°) comes down near x 102.
 		Archery archery = Build.add<Archery>("Archery", scene, 0f, -4f);
-		archery.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(200f, 1f);
+		archery.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(220f, 1f);
 		archery.gameBase = gameBase;
 
 		// The target, centred on its middle; its height sets the rings' width.
