@@ -74,6 +74,7 @@ public class WaterTests {
 		for(int i = 0; i < 3; i++) Play.run("tap 500 300", "wait 2.15", "tap 500 300", "wait 4.5");
 		medalIn("Longjump", 3f);
 		Assert.Equal(13.92f, (float)field(jumper, "jumpDist"), 0.05f);
+		Assert.Equal(-2f, jumper.transform.position.y, 0.01f);
 	}
 
 	[Fact]

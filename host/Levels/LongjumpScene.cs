@@ -22,9 +22,14 @@ public static class LongjumpScene {
 		jumper.heinDistancePrefab = flag("Hein");
 		jumper.hinnerkDistancePrefab = flag("Hinnerk");
 		foreach(string curve in new[] { "runCurve", "jumpCurveX", "jumpCurveY", "jumpCurveWrong01", "jumpCurveWrong02", "jumpCurveWrong03" }) Build.set(jumper, curve, new AnimationCurve());
+		// The jump's height rises and comes back, so that Cyralia lands on the ground.
+		jumper.jumpCurveY.AddKey(0f, 0f);
+		jumper.jumpCurveY.AddKey(0.5f, 1f);
+		jumper.jumpCurveY.AddKey(1f, 0f);
 		gameBase.longjump = jumper;
 
-		Build.box("jumpZone", scene, -2.25f, -2f, 4.5f, 1f);
+		// The jump zone begins where zone03 begins.
+		Build.box("jumpZone", scene, -1.5f, -2f, 3f, 1f);
 		for(int i = 1; i <= 3; i++) Build.box("zone0" + i, scene, -0.5f - (i - 1), -2f, 1f, 1f);
 
 		// The placeholder art's landing events, which play the landing sounds.
