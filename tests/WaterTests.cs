@@ -31,18 +31,18 @@ public class WaterTests {
 	public void kayakSteeredThroughTheGates(){
 		Kayak kayak = open<Kayak>("Kayak", "Kayak");
 		Assert.True(Play.until(() => kayak.body.velocity.x > 0f, 6f));
-		Play.run("down 500 484", "wait 2.3", "move 500 234", "wait 1.8", "move 500 534", "wait 1.8", "up 500 534");
-		medalIn("Kayak", 5f);
-		Assert.InRange(kayak.resultPanel.currentTime, 5, 9);
+		Play.run("down 500 534", "wait 15", "move 500 234", "wait 10", "move 500 534", "wait 10", "up 500 534");
+		medalIn("Kayak", 10f);
+		Assert.InRange(kayak.resultPanel.currentTime, 40, 41);
 	}
 
 	[Fact]
 	public void kayakMissedGateCostsThirtySeconds(){
 		Kayak kayak = open<Kayak>("Kayak", "Kayak");
 		KayakGate gate = kayak.transform.parent.Find("Gate1").GetComponent<KayakGate>();
-		Assert.True(Play.until(() => gate.passed, 10f));
+		Assert.True(Play.until(() => gate.passed, 15f));
 		Play.run("wait 0.1");
-		Assert.InRange(kayak.resultPanel.currentTime, 32, 33);
+		Assert.InRange(kayak.resultPanel.currentTime, 40, 41);
 		Assert.Equal(255, ((Color32)kayak.resultPanel.red.color).a);
 	}
 

@@ -28,14 +28,16 @@ public static class KayakScene {
 		panel.red = Build.image("red", panel.gameObject);
 		kayak.resultPanel = panel;
 
+		// The course: 320 units from the start to the finish, a clean run of 40 s (the rivals' best
+		// time) at the top speed of 8 units a second, the gates at its quarters.
 		float[] gateY = { 3f, -3f, 3f };
 		for(int i = 0; i < gateY.Length; i++){
-			GameObject gate = Build.go("Gate" + (i + 1), scene, 10f + i * 14f, gateY[i]);
+			GameObject gate = Build.go("Gate" + (i + 1), scene, 74f + i * 80f, gateY[i]);
 			gate.AddComponent<KayakGate>();
 			Build.box("inside", gate, 0f, 0f, 1f, 4f);
 			Build.box("outside", gate, 0f, 7f, 1f, 10f);
 			Build.box("outside", gate, 0f, -7f, 1f, 10f);
 		}
-		Build.box("Finish", scene, 52f, 0f, 1f, 20f);
+		Build.box("Finish", scene, 314f, 0f, 1f, 20f);
 	}
 }
