@@ -1,8 +1,9 @@
 // Stand-in for Unity's 2D physics, plain: each fixed step a Rigidbody2D integrates gravity, forces and torque
 // and moves by its velocity; colliders overlap by their boxes (an edge by its segments) and send OnTriggerEnter2D/
-// Exit2D and OnCollisionEnter2D; a dynamic body is pushed out of a solid collider and stops along the push; a
-// grounded circle rolls by its torque; a joint's motor sets its body's speed along x; RaycastAll returns the
-// colliders along a ray, nearest first.
+// Exit2D and OnCollisionEnter2D; a dynamic body is pushed out of a solid collider and stops along the push, but
+// for the share that the larger bounciness of the two colliders' materials gives back; a grounded circle rolls
+// by its torque; a joint's motor sets its body's speed along x; RaycastAll returns the colliders along a ray,
+// nearest first.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,10 +46,15 @@ namespace UnityEngine
 		internal bool dynamic { get { return simulated && !isKinematic; } }
 	}
 
+	/// <summary>The share of the speed into a surface that a contact gives back.</summary>
+	public class PhysicsMaterial2D : Object { public float bounciness { get; set; } }
+
 	/// <summary>A 1x1 box unless a subclass says otherwise; centred on the transform, unrotated.</summary>
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
+		/// <summary>None: no bounce, as Unity's default material.</summary>
+		public PhysicsMaterial2D sharedMaterial;
 		internal readonly int id;
 		internal Collider2D() { id = PhysicsWorld.add(this); }
 
@@ -368,6 +374,7 @@ namespace UnityEngine
 		/// <summary>Moves the body so that its collider no longer enters the other: along the edge's normal, else along the box axis of least overlap.</summary>
 		static void separate(Rigidbody2D body, Collider2D mover, Collider2D other)
 		{
+			float bounce = Math.Max(mover.sharedMaterial ? mover.sharedMaterial.bounciness : 0f, other.sharedMaterial ? other.sharedMaterial.bounciness : 0f);
 			EdgeCollider2D em = mover as EdgeCollider2D, eo = other as EdgeCollider2D;
 			if (em != null && eo != null) return;
 			if (em != null || eo != null)
@@ -377,7 +384,7 @@ namespace UnityEngine
 				{
 					if (!Box.of(s.a, s.b).grow(skin).overlaps(x.box(), 0f)) continue;
 					segment(x, s.a, s.b, out Vector2 n, out float pen);
-					if (pen > 0f) push(body, eo != null ? n : -n, pen);
+					if (pen > 0f) push(body, eo != null ? n : -n, pen, bounce);
 				}
 				return;
 			}
@@ -385,17 +392,17 @@ namespace UnityEngine
 			float left = p.x1 - q.x0, right = q.x1 - p.x0, down = p.y1 - q.y0, up = q.y1 - p.y0;
 			float px = Math.Min(left, right), py = Math.Min(down, up);
 			if (px <= 0f || py <= 0f) return;
-			if (px < py) push(body, new Vector2(left < right ? -1f : 1f, 0f), px);
-			else push(body, new Vector2(0f, down < up ? -1f : 1f), py);
+			if (px < py) push(body, new Vector2(left < right ? -1f : 1f, 0f), px, bounce);
+			else push(body, new Vector2(0f, down < up ? -1f : 1f), py, bounce);
 		}
 
-		/// <summary>Moves the body along n, drops its speed into the surface, and notes the ground under it.</summary>
-		static void push(Rigidbody2D body, Vector2 n, float depth)
+		/// <summary>Moves the body along n, turns the bounce share of its speed into the surface back and drops the rest, and notes the ground under it.</summary>
+		static void push(Rigidbody2D body, Vector2 n, float depth, float bounce)
 		{
 			body.transform.position = body.transform.position + (Vector3)(n * depth);
 			Vector2 v = body.velocity;
 			float into = dot(v, n);
-			if (into < 0f) body.velocity = v - n * into;
+			if (into < 0f) body.velocity = v - n * (into * (1f + bounce));
 			if (n.y > 0.5f) { body.grounded = true; body.groundNormal = n; }
 		}
 
