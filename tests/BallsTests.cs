@@ -117,27 +117,34 @@ public class BallsTests {
 
 	/// <summary>
 	/// Pulls back from a press by the given screen pixels, holds and lets go; the ball flies off the
-	/// other way.
+	/// other way, and the next is ready.
 	/// </summary>
-	static void shoot(int pull){
-		Play.run("down 600 400", "move " + (600 - pull) + " " + (400 - pull), "wait 1", "up " + (600 - pull) + " " + (400 - pull), "wait 3");
+	static void shoot(int pullX, int pullY){
+		string at = (600 - pullX) + " " + (400 - pullY);
+		Play.run("down 600 400", "move " + at, "wait 1", "up " + at, "wait 4");
 	}
 
 	[Fact]
 	public void basketballIsPlayedToAMedal(){
 		open("Basketball");
-		for(int i = 0; i < 3; i++) shoot(83);
+		for(int i = 0; i < 3; i++) shoot(92, 92);
 		Assert.True(Play.until(() => Play.medal("Basketball") != null, 3f));
 		// Three baskets make 9, more than either robot can have.
 		Assert.Equal("GoldMedal", Play.medal("Basketball"));
 		Assert.Equal(0, Player.errors);
 	}
 
-	[Fact]
-	public void aMissedBasketScoresNothing(){
+	/// <summary>
+	/// A miss scores nothing: a short throw onto the floor, and a flat one from the side that meets
+	/// the front rim instead of the Goal.
+	/// </summary>
+	[Theory]
+	[InlineData(40, 40)]
+	[InlineData(247, 131)]
+	public void aMissedBasketScoresNothing(int pullX, int pullY){
 		open("Basketball");
 		Basketball basketball = GameObject.Find("Game").GetComponent<GameBase>().basketball;
-		shoot(40);
+		shoot(pullX, pullY);
 		Assert.Equal(2, basketball.balls.Count);
 		Assert.Equal("0", basketball.UiSignCyraliaResult.text);
 		Assert.True(basketball.balls[0].activeSelf);

@@ -9,13 +9,15 @@ public static class Balls {
 
 	/// <summary>
 	/// "Ball" on a body, with its shadow and image beside it; each ball class names these fields alike.
+	/// Its material gives back the share bounciness of its speed into a surface, as a real ball of its kind.
 	/// </summary>
-	public static T ball<T>(GameObject parent, float x, float y, float radius, float gravityScale) where T : MonoBehaviour {
+	public static T ball<T>(GameObject parent, float x, float y, float radius, float gravityScale, float bounciness) where T : MonoBehaviour {
 		T ball = Build.add<T>("Ball", parent, x, y);
 		Rigidbody2D body = ball.gameObject.AddComponent<Rigidbody2D>();
 		body.gravityScale = gravityScale;
 		CircleCollider2D collider = ball.gameObject.AddComponent<CircleCollider2D>();
 		collider.radius = radius;
+		collider.sharedMaterial = new PhysicsMaterial2D { bounciness = bounciness };
 		Build.set(ball, "body", body);
 		Build.set(ball, "ballCollider", collider);
 		Build.set(ball, "shadow", Build.sprite("BallShadow", parent, x, y).transform);

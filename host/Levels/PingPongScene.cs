@@ -15,7 +15,7 @@ public static class PingPongScene {
 		pong.cyraliaResultLabel = Build.scoreLabel<PongLabel>("CyraliaResult", pong.UIHolder);
 		pong.rivalResultLabel = Build.scoreLabel<PongLabel>("RivalResult", pong.UIHolder);
 		// The serve starts left of the net (nullPos is half its distance) and always rises.
-		PongBall ball = pong.ball = Balls.ball<PongBall>(scene, -8f, -3f, 0.2f, 0f);
+		PongBall ball = pong.ball = Balls.ball<PongBall>(scene, -8f, -3f, 0.2f, 0f, 0.9f);
 		ball.pong = pong;
 		GameObject top = Build.go("TopBorder", scene, 0f, 5f), bottom = Build.go("BottomBorder", scene, 0f, -5f);
 		pong.cyralia = ball.player = racket<PongPlayer>("Cyralia", scene, 8.5f, ball, top, bottom, false);

@@ -17,7 +17,7 @@ public static class TennisScene {
 		tennis.cyraliaResultLabel = Build.scoreLabel<TennisLabel>("CyraliaResult", tennis.UIHolder);
 		tennis.rivalResultLabel = Build.scoreLabel<TennisLabel>("RivalResult", tennis.UIHolder);
 		// The serve is tossed up from left of the net (nullPos is half its distance).
-		TennisBall ball = tennis.ball = Balls.ball<TennisBall>(scene, -8f, -2f, 0.2f, 0f);
+		TennisBall ball = tennis.ball = Balls.ball<TennisBall>(scene, -8f, -2f, 0.2f, 0f, 0.75f);
 		ball.tennis = tennis;
 		ball.ballRenderer = ball.ballImage.GetComponent<SpriteRenderer>();
 		GameObject top = Build.go("TopBorder", scene, 0f, 6f), bottom = Build.go("BottomBorder", scene, 0f, -6f);

@@ -17,7 +17,7 @@ public static class VolleyballScene {
 		volleyball.cyraliaResultLabel = Build.scoreLabel<PongLabel>("CyraliaResult", volleyball.UIHolder);
 		volleyball.rivalResultLabel = Build.scoreLabel<PongLabel>("RivalResult", volleyball.UIHolder);
 		GameObject court = Build.go("Court", gameBase.scene, 0f, -6f);
-		VolleyballBall ball = volleyball.ball = Balls.ball<VolleyballBall>(court, -8f, 4f, 0.3f, 5f);
+		VolleyballBall ball = volleyball.ball = Balls.ball<VolleyballBall>(court, -8f, 4f, 0.3f, 5f, 0.8f);
 		ball.volleyball = volleyball;
 		// The ball rests until the serve's hit sets it moving.
 		ball.body.isKinematic = true;
@@ -43,12 +43,10 @@ public static class VolleyballScene {
 	}
 
 	/// <summary>
-	/// A rival that follows 3.5 left of the ball, so its hands reach out 3.5 to its right. They are
-	/// a unit lower than Cyralia's: a ball leaves hands flat, and at one height it could run to and
-	/// fro on both pairs at the net for ever.
+	/// A rival that follows 3.5 left of the ball, so its hands reach out 3.5 to its right.
 	/// </summary>
 	static VolleyballRival rival(string name, GameObject court, VolleyballBall ball, VolleyballPlayer cyralia){
-		VolleyballRival rival = Balls.player<VolleyballRival>(name, court, -5f, 5f, 2f, 0.4f, ball, true, 3.5f);
+		VolleyballRival rival = Balls.player<VolleyballRival>(name, court, -5f, 6f, 2f, 0.4f, ball, true, 3.5f);
 		rival.player = cyralia;
 		rival.volleyball = ball.volleyball;
 		rival.ballDistance = 4;
