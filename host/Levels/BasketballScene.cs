@@ -23,11 +23,11 @@ public static class BasketballScene {
 		basketball.net = Build.sprite("Net", scene, 4.3f, 1.8f).gameObject;
 		basketball.netScaleCurve = new AnimationCurve();
 		// A ball comes down into the Goal between the front rim and the board. The rim, a little
-		// above the Goal and wide enough that no throw passes it in one physics step, turns a ball
-		// from the side; both are built before the Goal, so that a step pushes the ball off them
-		// before it can touch the Goal.
+		// above the Goal, turns a ball from the side; both are wide enough that no throw passes
+		// them in one physics step, and built before the Goal, so that a step pushes the ball off
+		// them before it can touch the Goal.
 		Build.box("Ring", scene, 3.75f, 1.8f, 0.3f, 0.4f, false);
-		Build.box("Board", scene, 5f, 2.55f, 0.1f, 1.9f, false);
+		Build.box("Board", scene, 5.25f, 2.55f, 0.6f, 1.9f, false);
 		Build.box("Goal", scene, 4.3f, 1.8f, 0.8f, 0.3f);
 		Build.box("ShotBehaviour", scene, 0f, -4f, 60f, 2f, false);
 		GameObject ui = Build.ui("UI", scene);
