@@ -91,13 +91,15 @@ public class BallsTests {
 
 	/// <summary>
 	/// A ball that gets past Cyralia's racket into her Outside zone is the rival's point; the serve
-	/// rises, so she waits at the bottom.
+	/// rises, so once it is played (PingPong's puts her back in the middle) she waits at the bottom.
 	/// </summary>
 	[Theory]
 	[InlineData("PingPong")]
 	[InlineData("Tennis")]
 	public void aBallPastCyraliaIsTheRivalsPoint(string level){
 		open(level);
+		Rigidbody2D ball = GameObject.Find("Ball").GetComponent<Rigidbody2D>();
+		Assert.True(Play.until(() => ball.velocity != Vector2.zero, 4f));
 		drag(new Vector3(0f, -5f));
 		Assert.True(Play.until(() => score("Rival").text == "1", 10f));
 		Assert.Equal("0", score("Cyralia").text);

@@ -39,7 +39,7 @@ public class BundleTests {
 		Play.run("wait 2");
 		Assert.True(gate().gameObject.activeInHierarchy);
 		Assert.Equal("__", gate().resultLabel.text);
-		Assert.Null(BundleSettings.loadingIndicator);
+		Assert.False(BundleSettings.loadingIndicator);
 	}
 
 	[Fact]
