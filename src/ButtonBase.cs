@@ -54,7 +54,8 @@ public class ButtonBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             // Cancels running tweens first so a new scale target is not fought by a leftover one.
             killTweens();
 
-            LeanTween.scale(outline, new Vector3(1.18f, 1.18f, 1.18f), 0.3f).setEase(LeanTweenType.easeOutQuart).setDelay(0.05f);
+            if (outline)
+                LeanTween.scale(outline, new Vector3(1.18f, 1.18f, 1.18f), 0.3f).setEase(LeanTweenType.easeOutQuart).setDelay(0.05f);
             LeanTween.scale(face, new Vector3(1.15f, 1.15f, 1.15f), 0.05f).setEase(LeanTweenType.easeOutCirc);
 
             if (!isLevelButton)
@@ -67,6 +68,8 @@ public class ButtonBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
                 // s.
                 LeanTween.scale(icon, new Vector3(0, 0, 0), 0f);
                 LeanTween.scale(lockedBase, new Vector3(1.18f, 1.18f, 1.18f), 0.3f).setEase(LeanTweenType.easeOutQuart);
+                // A shrink still pending from the last release must not hide the padlock while held.
+                LeanTween.cancel(padlock);
                 LeanTween.scale(padlock, new Vector3(0, 0, 0), 0f);
                 padlock.SetActive(true);
                 LeanTween.scale(padlock, new Vector3(1f, 1f, 1f), 0.3f).setEase(LeanTweenType.easeOutQuart).setDelay(0.05f);
@@ -185,7 +188,8 @@ public class ButtonBase : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         killTweens();
         setEnable(true);
         finished = true;
-        CameraDrag.setEnable(true);
+        if (enableCameraDrag)
+            CameraDrag.setEnable(true);
         LeanTween.scale(padlock, new Vector3(0f, 0f, 0f), 0.45f).setEase(LeanTweenType.easeOutQuart).setDelay(0.5f);
         LeanTween.scale(icon, iconStartSize, 0.45f).setEase(LeanTweenType.easeOutQuart).setDelay(0.6f);
     }

@@ -92,6 +92,9 @@ public class OpenIPAButton : ButtonBase, IPointerDownHandler, IPointerUpHandler,
     {
         gameObject.SetActive(true);
         setEnable(true);
+        // The bob was cancelled by the press that opened the panel.
+        if (location == locations.startpage)
+            tweenStartpageButton();
     }
 
     /// <summary>
