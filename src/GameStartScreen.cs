@@ -81,7 +81,8 @@ public class GameStartScreen : MonoBehaviour
 	public void closePanel()
 	{
 		
-		tutorial.stopTutorial();
+		if(tutorial)
+			tutorial.stopTutorial();
 
 		// The panel is swapped for the scene while the pinhole is closed; the game's start
 		// position is set up once it opens again.

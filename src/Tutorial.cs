@@ -39,7 +39,7 @@ public class Tutorial : MonoBehaviour
 	void Awake()
 	{
 		handPos = hand.transform.localPosition;
-		hand.transform.position = new Vector3 (hand.transform.localPosition.x, hand.transform.localPosition.y - 6f, hand.transform.localPosition.z);
+		hand.transform.localPosition = new Vector3 (hand.transform.localPosition.x, hand.transform.localPosition.y - 6f, hand.transform.localPosition.z);
 
 		if(shadow)
 			shadowPos = shadow.transform.localPosition;
@@ -288,7 +288,7 @@ public class Tutorial : MonoBehaviour
 
 	void resetDiskus()
 	{
-		cyraliaDiskus.transform.parent = cyraliaDiskus.transform;
+		cyraliaDiskus.transform.parent = transform;
 		cyraliaDiskusDiskus.transform.position = cyraliaDiskusStartPos;
 		cyraliaDiskusDiskus.transform.parent = cyraliaDiskus.transform;
 
@@ -527,7 +527,7 @@ public class Tutorial : MonoBehaviour
 
 		if(gameBase.gameName == "Kayak")
 		{
-			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.position.y + 1.6f, 1.5f).setEase(LeanTweenType.easeInOutSine).setDelay (0.4f);
+			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.localPosition.y + 1.6f, 1.5f).setEase(LeanTweenType.easeInOutSine).setDelay (0.4f);
 			LeanTween.rotateZ(skeletonHolder, 25f, 0.7f).setEase(LeanTweenType.easeInOutSine).setDelay (0.4f).setOnComplete(resetVerticalSwipe);
 			LeanTween.delayedCall (gameObject, 2.5f, swipeDown);
 		}
@@ -535,7 +535,7 @@ public class Tutorial : MonoBehaviour
 		if(gameBase.gameName == "PingPong")
 		{
 			LeanTween.delayedCall (gameObject, 1.3f, playPingPongSound);
-			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.position.y + 1.6f, 1f).setEase(LeanTweenType.easeInOutSine).setDelay (0.1f);
+			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.localPosition.y + 1.6f, 1f).setEase(LeanTweenType.easeInOutSine).setDelay (0.1f);
 			skeletonAnimation.state.AddAnimation(0, "tabletennis_01_move", true, 0.8f);
 			LeanTween.delayedCall (gameObject, 1.1f, resetVerticalSwipe);
 			LeanTween.delayedCall (gameObject, 2.2f, swipeDown);
@@ -550,7 +550,7 @@ public class Tutorial : MonoBehaviour
 
 		if(gameBase.gameName == "Kayak")
 		{
-			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.position.y + 3.2f, 1.5f).setEase(LeanTweenType.easeInOutSine).setDelay (0.5f);
+			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.localPosition.y + 3.2f, 1.5f).setEase(LeanTweenType.easeInOutSine).setDelay (0.5f);
 			LeanTween.rotateZ(skeletonHolder, 25f, 0.8f).setEase(LeanTweenType.easeInOutSine).setDelay (0.4f).setOnComplete (resetVerticalSwipe);
 			LeanTween.delayedCall (gameObject, 2.45f, swipeDown);
 		}
@@ -558,7 +558,7 @@ public class Tutorial : MonoBehaviour
 		if(gameBase.gameName == "PingPong")
 		{
 			LeanTween.delayedCall (gameObject, 1.3f, playPingPongSound);
-			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.position.y + 3.2f, 1.1f).setEase(LeanTweenType.easeInOutSine).setDelay (0.3f);
+			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.localPosition.y + 3.2f, 1.1f).setEase(LeanTweenType.easeInOutSine).setDelay (0.3f);
 			skeletonAnimation.state.AddAnimation(0, "tabletennis_01_move", true, 0.9f);
 			LeanTween.delayedCall (gameObject, 1.2f, resetVerticalSwipe);
 			LeanTween.delayedCall (gameObject, 2.35f, swipeDown);
@@ -573,7 +573,7 @@ public class Tutorial : MonoBehaviour
 		anim.Play("swipeDown");
 		if(gameBase.gameName == "Kayak")
 		{
-			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.position.y - 3.2f, 1.5f).setEase(LeanTweenType.easeInOutSine).setDelay (0.4f);
+			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.localPosition.y - 3.2f, 1.5f).setEase(LeanTweenType.easeInOutSine).setDelay (0.4f);
 			LeanTween.rotateZ(skeletonHolder, -25f, 0.8f).setEase(LeanTweenType.easeInOutSine).setDelay (0.4f).setOnComplete (resetVerticalSwipe);
 			LeanTween.delayedCall (gameObject, 1.8f, swipeUp);
 		}
@@ -581,7 +581,7 @@ public class Tutorial : MonoBehaviour
 		if(gameBase.gameName == "PingPong")
 		{
 			LeanTween.delayedCall (gameObject, 1.3f, playPingPongSound);
-			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.position.y - 3.2f, 0.9f).setEase(LeanTweenType.easeInOutSine).setDelay (0.5f);
+			LeanTween.moveLocalY(skeletonHolder, skeletonHolder.transform.localPosition.y - 3.2f, 0.9f).setEase(LeanTweenType.easeInOutSine).setDelay (0.5f);
 			skeletonAnimation.state.AddAnimation(0, "tabletennis_01_move", true, 1.2f);
 			LeanTween.delayedCall (gameObject, 1.2f, resetVerticalSwipe);
 			LeanTween.delayedCall (gameObject, 2.1f, swipeUp);
@@ -668,8 +668,8 @@ public class Tutorial : MonoBehaviour
 		else  if(gameBase.gameName == "Karate")
 			skeletonAnimation.state.SetAnimation(0, "karate_03_jump-back", false);	
 
-		LeanTween.moveLocalX(skeletonHolder, skeletonHolder.transform.position.x - 2f, 0.5f).setEase(LeanTweenType.easeOutSine);
-		LeanTween.moveLocalX(shadow.gameObject, shadow.transform.position.x - 2f, 0.5f).setEase(LeanTweenType.easeOutSine);
+		LeanTween.moveLocalX(skeletonHolder, skeletonHolder.transform.localPosition.x - 2f, 0.5f).setEase(LeanTweenType.easeOutSine);
+		LeanTween.moveLocalX(shadow.gameObject, shadow.transform.localPosition.x - 2f, 0.5f).setEase(LeanTweenType.easeOutSine);
 
 		Invoke ("resetHand", 0.8f);
 		SoundFX.playSound ("step", "SFX");
