@@ -84,7 +84,7 @@ public class MoreAppsButton : MonoBehaviour, IPointerDownHandler
             string lan = LanguageConverter.convertLan(Application.systemLanguage.ToString().ToLower());
 
             // If the system language has no node, English is used.
-            XmlNode lanNode = xmlData.ChildNodes[0].ChildNodes[0].SelectSingleNode(lan);
+            XmlNode lanNode = xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).SelectSingleNode(lan);
 
             if (lanNode == null)
                 lan = "en";
@@ -118,11 +118,11 @@ public class MoreAppsButton : MonoBehaviour, IPointerDownHandler
 
         if (string.IsNullOrEmpty(www.error))
         {
-            Texture2D newTex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+            Texture2D newTex = www.texture;
             Rect rec = new Rect(0, 0, newTex.width, newTex.height);
             // The sprite covers the whole downloaded texture with its pivot at the lower-left
             // corner, at 100 pixels per unit.
-            teaserImage.sprite = Sprite.Create(www.texture, rec, new Vector2(0, 0), 100);
+            teaserImage.sprite = Sprite.Create(newTex, rec, new Vector2(0, 0), 100);
             isInit = true;
             if(showAfterLoading)
                 show();

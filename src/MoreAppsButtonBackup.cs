@@ -36,9 +36,9 @@ public class MoreAppsButtonBackup : ButtonBase
 
         if (string.IsNullOrEmpty(www.error))
         {          
-            Texture2D newTex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+            Texture2D newTex = www.texture;
             Rect rec = new Rect(0, 0, newTex.width, newTex.height);
-            teaserImage.sprite = Sprite.Create(www.texture, rec, new Vector2(0, 0), 100);
+            teaserImage.sprite = Sprite.Create(newTex, rec, new Vector2(0, 0), 100);
         }
     }
 

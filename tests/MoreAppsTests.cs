@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Stubs;
 using UnityEngine;
@@ -24,6 +25,19 @@ public class MoreAppsTests {
 		Player.systemLanguage = SystemLanguage.French;
 		Program.start();
 		Player.run(3f);
+		Assert.Equal("More apps", teaser().label.text);
+		// Another app's teaser first, with a French entry that this teaser lacks.
+		string web = Web.root;
+		string data = Path.Combine("www.promo.example", "appPromotion", "moreAppTeaserData.xml");
+		Web.root = Path.Combine(Path.GetTempPath(), "cyralia-tests", Guid.NewGuid().ToString());
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Web.root, data)));
+		File.WriteAllText(Path.Combine(Web.root, data), File.ReadAllText(Path.Combine(web, data)).Replace("<teasers>", "<teasers><otherApp teaserName=\"otherApp\"><fr>Autres apps</fr></otherApp>"));
+		try{
+			Program.start();
+			Player.run(3f);
+		}finally{
+			Web.root = web;
+		}
 		Assert.Equal("More apps", teaser().label.text);
 	}
 
