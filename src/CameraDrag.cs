@@ -113,7 +113,7 @@ public class CameraDrag : MonoBehaviour
 			{
 				TouchMoved(onScreenTouch.position);
 			}
-			else if (onScreenTouch.phase == TouchPhase.Ended)
+			else if (onScreenTouch.phase == TouchPhase.Ended || onScreenTouch.phase == TouchPhase.Canceled)
 			{
 				TouchRelease();
 			}
