@@ -23,7 +23,11 @@ using UnityEngine;
         {
             targetVolume = volume;
             // A fade still running is dropped, so that its end can't destroy this fade's trigger.
-            if (volumeTrigger) Destroy(volumeTrigger);
+            if (volumeTrigger)
+            {
+                LeanTween.cancel(volumeTrigger);
+                Destroy(volumeTrigger);
+            }
             // Create a trigger gameobject for the volume update tween
             volumeTrigger = new GameObject();
             volumeTrigger.name = "tirgger_" + name;
