@@ -89,6 +89,7 @@ public class CyraliaHighDiving : MonoBehaviour
 	{
 		actionSetNum = "01";
 		lastAction = "start";
+		trickEnable = false;
 		performancePoints = 0f;
 		landingPoints = 0f;
 	}

@@ -57,6 +57,9 @@ public class HighDiving : MonoBehaviour
 
     void moveInPistol()
     {
+        pistol.transform.position = pistolPos;
+        pistol.gameObject.SetActive(true);
+        pistol.moveIn();
         SoundFX.playSound("startBeep", "SFX");
         LeanTween.delayedCall(this.gameObject, 2.5f, enableSwipe);
     }

@@ -58,8 +58,13 @@ public class WaterTests {
 	public void highDivingSwipedThreeDives(){
 		HighDiving highDiving = open<HighDiving>("HighDiving", "HighDiving");
 		for(int dive = 0; dive < 3; dive++){
+			// Before each dive the pistol rises into view from where it waits.
+			Assert.True(Play.until(() => highDiving.pistol.gameObject.activeSelf && Mathf.Abs(highDiving.pistol.transform.position.y - 22f) < 0.01f, 10f));
 			Assert.True(Play.until(() => (string)field(highDiving, "status") == "start", 10f));
-			Play.run("down 500 500", "up 500 300", "wait 1.1");
+			// A swipe during the take-off is no trick.
+			Play.run("down 500 500", "up 500 300", "down 500 500", "up 500 300");
+			Assert.Equal(0f, highDiving.cyralia.performancePoints);
+			Play.run("wait 1.1");
 			for(int i = 0; i < 6; i++) Play.run("down 500 500", "up 500 300");
 			Assert.True(Play.until(() => (string)field(highDiving, "status") == "landed", 3f));
 		}
