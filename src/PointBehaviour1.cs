@@ -185,11 +185,10 @@ public class PointBehaviour1 : MonoBehaviour
 
         if(rndHein > totalPoints) gameBase.runningInList.Insert(0, "Hein");
         else gameBase.runningInList.Add("Hein");
-        // Hinnerk is placed relative to Hein and the player. Equal totals match no branch and
-        // leave Hinnerk out.
+        // Hinnerk is placed relative to Hein and the player.
         if(rndHinnerk > totalPoints && rndHinnerk > rndHein)  gameBase.runningInList.Insert(0, "Hinnerk");
-        else if(rndHinnerk > totalPoints && rndHinnerk < rndHein || rndHinnerk < totalPoints && rndHinnerk > rndHein)  gameBase.runningInList.Insert(1, "Hinnerk");
-        else if(rndHinnerk < totalPoints && rndHinnerk < rndHein) gameBase.runningInList.Add("Hinnerk");
+        else if(rndHinnerk > totalPoints && rndHinnerk <= rndHein || rndHinnerk <= totalPoints && rndHinnerk > rndHein)  gameBase.runningInList.Insert(1, "Hinnerk");
+        else if(rndHinnerk <= totalPoints && rndHinnerk <= rndHein) gameBase.runningInList.Add("Hinnerk");
 
         gameBase.cyraliaPosition = podiumPosCyralia;
 

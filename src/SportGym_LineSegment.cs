@@ -41,8 +41,8 @@ public class SportGym_LineSegment : MonoBehaviour
 		if (isStartSegment)
 		{
 			startSegmentAnimation.resetStartPoint();
-			startSegmentAnimation.animate();
 			startSegmentAnimation.resetColor();
+			startSegmentAnimation.animate();
 		}
 	}
 

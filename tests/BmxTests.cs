@@ -39,6 +39,8 @@ public class BmxTests {
 
 	[Fact]
 	public void sportgymnastikLoopsTraceFormsToAMedal(){
+		// Seeded so that the rivals' totals tie: Hinnerk still stands on the podium.
+		Random.InitState(1);
 		Play.startGame("Sportgymnastik");
 		Play.run("wait 4", "down " + at(-3.25f, 1f));
 		// Each loop runs along the top form and back along the bottom one, whichever is shown.
@@ -60,12 +62,16 @@ public class BmxTests {
 	public void sportgymnastikFormLeftAtAReachedSegmentStartsAgain(){
 		Play.startGame("Sportgymnastik");
 		Play.run("wait 4");
+		// The start mark pulses once the form starts, and again once it starts again.
+		Transform mark = GameObject.Find("startMark").transform;
+		Assert.True(mark.localScale.x > 1f);
 		bool top = GameObject.Find("FormTop");
 		float y = top ? 1f : -1f, dir = top ? 1f : -1f, start = top ? -3.25f : -0.75f;
 		string other = top ? "FormBottom" : "FormTop";
 		// To the second segment, off the line and back onto the last one: nothing is finished.
 		Play.run("down " + at(start, y), "move " + at(start + dir * 0.5f, y), "move " + at(start + dir, y), "move " + at(start + dir, y + 2f), "move " + at(start + dir * 2.5f, y), "wait 0.1");
 		Assert.Null(GameObject.Find(other));
+		Assert.True(mark.localScale.x > 1f);
 		// From the start again, through every segment in order: the next form shows.
 		Play.run("move " + at(start, y + 2f), "move " + at(start, y));
 		for(int i = 1; i <= 5; i++) Play.run("move " + at(start + dir * i * 0.5f, y));
