@@ -67,6 +67,7 @@ public class CyraliaArchery : MonoBehaviour {
 
 		Quaternion rot = Quaternion.Euler(0f, 0f, 0f);
 		bodyTransform.rotation = rot;
+		rotate = false;
 	}
 
 }

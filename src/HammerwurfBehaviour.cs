@@ -287,6 +287,7 @@ public class HammerwurfBehaviour : MonoBehaviour
         LeanTween.value(shadow, moveOffsetToHammer, -0.05f, -(currentDistanceToMove * 1.25f), time).setEase(scaleCurve);
         shadow.transform.localScale = new Vector3(1,1,1);
         LeanTween.scale(shadow, new Vector3(1 - (currentDistanceToMove * 0.5f), 1 - (currentDistanceToMove * 0.5f), 1 - (currentDistanceToMove * 0.5f)), time).setEase(scaleCurve);
+        SoundFX.setVolume(1f, "diskusHit", "SFX");
         SoundFX.playSound("diskusHit", "SFX");
     }
 

@@ -272,6 +272,7 @@ public class Weitsprung : MonoBehaviour
             toofar = true;
             jumped = true;
             int rand = UnityEngine.Random.Range(1, 5);
+            LeanTween.cancel(gameObject);
 
             SoundFX.playSound("cyraliaTooFar", "SFX");
             anim.state.SetAnimation(0, "longjump_04_jump_wrong" + rand.ToString(), false);
