@@ -1,12 +1,12 @@
 using UnityEngine;
 
+[ExecuteInEditMode]
 public class BMX_EditorCameraPos : MonoBehaviour {
 
     public GameObject player;
     public EdgeCollider2D camTrackColl;
     
 	// Update is called once per frame
-    [ExecuteInEditMode]
 	void Update () {
 
         Debug.Log("Hallo");
