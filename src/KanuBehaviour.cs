@@ -209,8 +209,7 @@ public class KanuBehaviour : MonoBehaviour {
         }
 
         // The list is built fastest first. Hein goes before or after the player, and Hinnerk is
-        // then inserted at 0, 1 or the end. With exactly equal times Hinnerk matches no branch and
-        // is left out of the list.
+        // then inserted at 0, 1 or the end, behind any boat with an equal time.
         gameBase.runningInList.Add ("Cyralia");
 
         if (resultHein > resultCyralia)
@@ -226,12 +225,12 @@ public class KanuBehaviour : MonoBehaviour {
         {
             gameBase.runningInList.Insert(0, "Hinnerk");
         }
-        else if (resultHinnerk > resultCyralia && resultHinnerk < resultHein ||
-           resultHinnerk < resultCyralia && resultHinnerk > resultHein)
+        else if (resultHinnerk > resultCyralia && resultHinnerk <= resultHein ||
+           resultHinnerk <= resultCyralia && resultHinnerk > resultHein)
         {
             gameBase.runningInList.Insert(1, "Hinnerk");
         }
-        else if (resultHinnerk < resultCyralia && resultHinnerk < resultHein)
+        else if (resultHinnerk <= resultCyralia && resultHinnerk <= resultHein)
         {
             gameBase.runningInList.Add("Hinnerk");
         }
@@ -247,8 +246,8 @@ public class KanuBehaviour : MonoBehaviour {
 
     public void tweenInEndPanels(float result, float resultHinnerk, float resultHein)
     {
-        // When two results are exactly equal, no branch matches and no panel slides in.
-        if (result > resultHinnerk && result > resultHein)
+        // Equal results rank as the list does: the player first, then Hein, then Hinnerk.
+        if (result >= resultHinnerk && result >= resultHein)
         {
             tweenEndPanel(endPanelCyralia, 1, this.totalTime);
             if (resultHinnerk > resultHein)
@@ -265,7 +264,7 @@ public class KanuBehaviour : MonoBehaviour {
         else if (resultHinnerk > result && resultHinnerk > resultHein)
         {
             tweenEndPanel(endPanelHinnerk, 1, this.Hinnerk.totalTime);
-            if (result > resultHein)
+            if (result >= resultHein)
             {
                 tweenEndPanel(endPanelCyralia, 2, this.totalTime);
                 tweenEndPanel(endPanelHein, 3, this.Hein.totalTime);
@@ -277,10 +276,10 @@ public class KanuBehaviour : MonoBehaviour {
                 tweenEndPanel(endPanelHein, 2, this.Hein.totalTime);
             }
         }
-        else if (resultHein > result && resultHein > resultHinnerk)
+        else if (resultHein > result && resultHein >= resultHinnerk)
         {
             tweenEndPanel(endPanelHein, 1, this.Hein.totalTime);
-            if (result > resultHinnerk)
+            if (result >= resultHinnerk)
             {
                 tweenEndPanel(endPanelCyralia, 2, this.totalTime);
                 tweenEndPanel(endPanelHinnerk, 3, this.Hinnerk.totalTime);

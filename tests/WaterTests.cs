@@ -54,6 +54,24 @@ public class WaterTests {
 		medalIn("Kanu", 3f);
 	}
 
+	/// <summary>
+	/// Seeded, this rhythm brings Cyralia and Hinnerk in first in the same frame: all three still
+	/// rank, the tie to Cyralia, and every end panel shows its place.
+	/// </summary>
+	[Fact]
+	public void kanuTieForFirstRanksAllThree(){
+		Random.InitState(1);
+		KanuBehaviour kanu = open<KanuBehaviour>("Kanu", "Kanu");
+		Play.run("wait 3.5");
+		for(int i = 0; i < 12 && kanu.finishCounter < 3; i++) Play.run("tap 500 300", "wait 0.7");
+		Assert.Equal((float)field(kanu, "totalTime"), kanu.Hinnerk.totalTime);
+		Assert.Equal(new[] { "Cyralia", "Hinnerk", "Hein" }, kanu.gameBase.runningInList);
+		System.Func<RectTransform, string> place = panel => panel.Find("position").GetComponent<UnityEngine.UI.Text>().text;
+		Assert.Equal(new[] { "1.", "2.", "3." }, new[] { place(kanu.endPanelCyralia), place(kanu.endPanelHinnerk), place(kanu.endPanelHein) });
+		medalIn("Kanu", 3f);
+		Assert.Equal("GoldMedal", Play.medal("Kanu"));
+	}
+
 	[Fact]
 	public void highDivingSwipedThreeDives(){
 		HighDiving highDiving = open<HighDiving>("HighDiving", "HighDiving");
