@@ -513,7 +513,7 @@ public class Character : MonoBehaviour {
 
 			if(!lastIncrease) 
 			{
-				if(obj.y >= (groundPos + 0.5f))
+				if(obj.y + 4.9f >= (groundPos + 0.5f))
 				{
 					if(groundDiv < -100f)
 					{
@@ -813,7 +813,10 @@ public class Character : MonoBehaviour {
 	}
 
 	private void resetAutoSpeed(){
-		skeletonAnimation.state.SetAnimation(0, moveAnim, true);
+		if(!finished)
+		{
+			skeletonAnimation.state.SetAnimation(0, moveAnim, true);
+		}
 		jumpEnable = true;
 		if(gameBase.gameName == "Hurdle")
 		{
@@ -868,7 +871,10 @@ public class Character : MonoBehaviour {
 			}
 			else
 			{
-				if(gameBase.rideResultPanel.cyraliaPosition < 2)
+				// Each racer by its own place: Cyralia first on a tie, then the rival with fewer crashes.
+				bool won = gameBase.rideResultPanel.cyraliaPosition < 2;
+				if(!isCameraTrigger) won = !won && (name == "Hein") == (gameBase.rideResultPanel.resultHein < gameBase.rideResultPanel.resultHinnerk);
+				if(won)
 				{
 					moveToFinalPosition(true);
 				}
@@ -915,7 +921,7 @@ public class Character : MonoBehaviour {
 				// After the end trigger, jumps no longer turn the collider off, so the finish
 				// trigger can still fire.
 				disableCollider = false;
-				coll.enabled = true;
+				this.coll.enabled = true;
 			}
 		}
 
@@ -938,7 +944,7 @@ public class Character : MonoBehaviour {
 			if(coll.name.Equals("EndTrigger"))
 			{
 				disableCollider = false;
-				coll.enabled = true;
+				this.coll.enabled = true;
 			}
 		}
 
