@@ -259,13 +259,14 @@ public class Kayak : MonoBehaviour
         KayakGate g = coll.GetComponentInParent<KayakGate>();
         if (g)
         {
-            if (!g.passed)
+            // Leaving the inner area always resumes paddling; only a gate not yet passed counts.
+            if (!g.passed || coll.name == "inside")
             {
                 if (coll.name == "inside")
                 {
                     // A gate counts only when the boat leaves it on the far side, so backing out
                     // leaves it open to be passed again.
-                    if (this.transform.position.x > coll.transform.position.x)
+                    if (!g.passed && this.transform.position.x > coll.transform.position.x)
                     {
                         g.passed = true;
                         resultPanel.setResult(true);

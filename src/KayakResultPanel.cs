@@ -28,9 +28,9 @@ public class KayakResultPanel : MonoBehaviour
         heinTime = Random.Range(40, 150);
         resultLabelHein.text = heinTime.ToString();
         hinnerkTime = Random.Range(40, 150);
-        if (hinnerkTime == heinTime) {
-            // Rivals never tie; a clash makes Hinnerk finish in 4 seconds.
-            hinnerkTime = 4;
+        while (hinnerkTime == heinTime) {
+            // Rivals never tie; a clash draws Hinnerk's time again.
+            hinnerkTime = Random.Range(40, 150);
         }
         convertTimeToString(heinTime, resultLabelHein);
         convertTimeToString(hinnerkTime, resultLabelHinnerk);
