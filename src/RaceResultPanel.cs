@@ -121,7 +121,7 @@ public class RaceResultPanel : MonoBehaviour
 
 	/// <summary>
 	/// Expects an invariant "F2" string such as "75.40"; integer division gives min = 1, secs = 15,
-	/// label "15:40".
+	/// label "1:15:40"; under a minute "15:40".
 	/// </summary>
 	void convertTimeToString (string timeString, Text label)
 	{
@@ -137,7 +137,7 @@ public class RaceResultPanel : MonoBehaviour
 		string sec = secs.ToString ();
 		if (secs < 10)
 			sec = secs.ToString ();
-		// Only seconds within the minute are shown, the minutes are dropped.
-		label.text = sec + ":" + s [1];
+		// Whole minutes, if any, go in front of the seconds within the minute.
+		label.text = (min > 0 ? mins + ":" + secs.ToString ("00") : sec) + ":" + s [1];
 	}
 }
