@@ -96,7 +96,7 @@ public class FencerBase : MonoBehaviour {
 				skeletonAnimation.state.SetAnimation(0, animationName + "_02_defense", false);
 				
 				if(isRival){
-					float duration = skeletonAnimation.skeleton.data.FindAnimation("fencing_02_defense").duration;
+					float duration = skeletonAnimation.skeleton.data.FindAnimation(animationName + "_02_defense").duration;
 					LeanTween.delayedCall(gameObject, duration + 0.5f, resetIdle);
 				}
 			}
