@@ -26,10 +26,9 @@ public class FencingController : MonoBehaviour, IPointerDownHandler, IPointerUpH
 				doubleClick = false;
 				clickCounter = 0;
 			}
-			
-			mouseClicksStarted = false;
-			mouseClicks = 0;
 		}
+		mouseClicksStarted = false;
+		mouseClicks = 0;
 	}
 	
 	

@@ -36,11 +36,10 @@ public class karateController : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 				doubleClick = false;
 				clickCounter = 0;
 			}
-			
-			
-			mouseClicksStarted = false;
-			mouseClicks = 0;
 		}
+		// Cleared even when the set has ended meanwhile, so the next set's defence taps count.
+		mouseClicksStarted = false;
+		mouseClicks = 0;
 
 	}
 	

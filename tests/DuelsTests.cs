@@ -1,3 +1,4 @@
+using Spine.Unity;
 using Stubs;
 using UnityEngine;
 using Xunit;
@@ -66,6 +67,25 @@ public class DuelsTests {
 		Assert.Equal(5, fencing.hein.score);
 		Assert.Equal(5, fencing.hinnerk.score);
 		podiumAndBack("Fencing", "BronzeMedal", 2);
+	}
+
+	/// <summary>
+	/// A defence press and an attack every 0.1 s until the first set ends, so that it ends within the
+	/// 0.4 s in which a double press is counted: in the next set a press in the left third defends.
+	/// </summary>
+	[Theory]
+	[InlineData("Fencing", "FencingController")]
+	[InlineData("Karate", "KarateController")]
+	public void aDefenceWorksInTheSetAfterOneEndedRightAfterADefence(string level, string zone){
+		startDuel(level, zone);
+		for(int i = 0; i < 200 && !GameObject.Find("Hinnerk"); i++){
+			if(GameObject.Find(zone)) Play.run("press " + zone + " 100 400", "press " + zone + " 800 400");
+			Play.run("wait 0.1");
+		}
+		Assert.True(Play.until(() => GameObject.Find(zone), 10f));
+		Play.run("press " + zone + " 100 400");
+		SkeletonAnimation cyralia = GameObject.Find(level).transform.Find("Cyralia").GetComponent<SkeletonAnimation>();
+		Assert.Equal(level.ToLower() + "_02_defense", cyralia.state.GetCurrent(0).ToString());
 	}
 
 	[Fact]
