@@ -11,7 +11,7 @@ public class BasketballIndicator : MonoBehaviour {
     private float defaultLineWidth;
 
 	void Start () {
-        defaultArrowPos = arrow.transform.position; //Indicator Pfeil am Wurfkreis (nicht wichtig)
+        defaultArrowPos = arrow.transform.localPosition; //Indicator Pfeil am Wurfkreis (nicht wichtig)
         defaultLineWidth = line.rectTransform.rect.width;   //Wurflinie diejenige, die in UI angezeigt wird
         hideIndicator();
     }

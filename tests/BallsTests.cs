@@ -137,6 +137,18 @@ public class BallsTests {
 	}
 
 	/// <summary>
+	/// While Cyralia aims, the arrow stands 50 plus half again the pull's length along the indicator,
+	/// which stands over the ball, away from the world's origin.
+	/// </summary>
+	[Fact]
+	public void theArrowMovesAlongTheIndicatorByThePull(){
+		open("Basketball");
+		Play.run("down 600 400", "move 508 308");
+		Transform arrow = GameObject.Find("Game").GetComponent<GameBase>().basketball.indicator.arrow.transform;
+		Assert.Equal(50f + 1.5f * Mathf.Sqrt(2f * 92f * 92f), arrow.localPosition.x, 2);
+	}
+
+	/// <summary>
 	/// A miss scores nothing: a short throw onto the floor, and a flat one from the side that meets
 	/// the front rim instead of the Goal.
 	/// </summary>
