@@ -60,6 +60,7 @@ public class PongRival : PongPlayerBase {
 			
 		}
 		
+		lastYPos = transform.localPosition.y;
 
 	}
 }

@@ -51,5 +51,6 @@ public class TennisRival : TennisPlayerBase
                 }
             }
         }
+        lastYPos = transform.localPosition.y;
     }
 }

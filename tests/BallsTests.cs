@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Spine.Unity;
 using Stubs;
 using UnityEngine;
 using UnityEngine.UI;
@@ -79,6 +80,29 @@ public class BallsTests {
 			float g = 9.81f * 5f, rise = speed.y * speed.y - 2f * g * (cyralia.y + 0.5f - ball.y);
 			return speed.x > 0f && rise >= 0f ? new Vector3(ball.x + speed.x * (speed.y + Mathf.Sqrt(rise)) / g, cyralia.y) : cyralia;
 		}));
+	}
+
+	/// <summary>
+	/// Cyralia returns the ball; Hein follows it, and each time he has stood still off the middle
+	/// for half a second, where the ball has left his reach, he is not running.
+	/// </summary>
+	[Fact]
+	public void aPingPongRivalWhoStandsStillDoesNotRun(){
+		UnityEngine.Random.InitState(1);
+		open("PingPong");
+		Transform ball = GameObject.Find("Ball").transform, cyralia = GameObject.Find("Cyralia").transform, hein = GameObject.Find("Hein").transform;
+		Rigidbody2D body = ball.GetComponent<Rigidbody2D>();
+		Spine.AnimationState animation = hein.Find("skeleton").GetComponent<SkeletonAnimation>().state;
+		Play.run("down " + screen(cyralia.position));
+		int still = 0, stood = 0;
+		for(float last = 0f; Time.time < 40f && hein.gameObject.activeSelf; last = hein.localPosition.y){
+			Play.run("move " + screen(meet(ball.position, body.velocity, cyralia.position)));
+			still = hein.localPosition.y == last && last != 0f ? still + 1 : 0;
+			if(still != 30) continue;
+			stood++;
+			Assert.NotEqual("tabletennis_01_move", animation.GetCurrent(0).ToString());
+		}
+		Assert.True(stood > 0);
 	}
 
 	/// <summary>
