@@ -87,7 +87,7 @@ public class Fighter : FighterBase
 
     public void jumpBack()
     {
-        // -14 is the leftmost grid cell the fighter can step back to.
+        // -15 is the leftmost grid cell the fighter can step back to.
         if (karate.fightEnable && !isJumpingBack && currentGridPos >= -14)
         {
             currentGridPos -= 1;

@@ -147,12 +147,12 @@ public class TennisPlayerBase : MonoBehaviour
     {
         hit = true;
         string lastAnim = string.Empty;
-        // The return swing plays at 1.5x, yet resetHit waits the unscaled clip duration.
+        // The return swing plays at 1.5x, so resetHit waits the clip's duration at that speed.
         skeletonAnimation.state.TimeScale = 1.5f;
         lastAnim = "tennis_03_return";
         skeletonAnimation.state.SetAnimation(0, lastAnim, false);
         float duration = skeletonAnimation.skeleton.data.FindAnimation(lastAnim).duration;
-        LeanTween.delayedCall(gameObject, duration, resetHit);
+        LeanTween.delayedCall(gameObject, duration / skeletonAnimation.state.TimeScale, resetHit);
     }
     
     public void resetHit()
