@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Spine.Unity;
 using Stubs;
 using UnityEngine;
 using UnityEngine.UI;
@@ -82,6 +83,29 @@ public class BallsTests {
 	}
 
 	/// <summary>
+	/// Cyralia returns the ball; Hein follows it, and each time he has stood still off the middle
+	/// for half a second, where the ball has left his reach, he is not running.
+	/// </summary>
+	[Fact]
+	public void aPingPongRivalWhoStandsStillDoesNotRun(){
+		UnityEngine.Random.InitState(1);
+		open("PingPong");
+		Transform ball = GameObject.Find("Ball").transform, cyralia = GameObject.Find("Cyralia").transform, hein = GameObject.Find("Hein").transform;
+		Rigidbody2D body = ball.GetComponent<Rigidbody2D>();
+		Spine.AnimationState animation = hein.Find("skeleton").GetComponent<SkeletonAnimation>().state;
+		Play.run("down " + screen(cyralia.position));
+		int still = 0, stood = 0;
+		for(float last = 0f; Time.time < 40f && hein.gameObject.activeSelf; last = hein.localPosition.y){
+			Play.run("move " + screen(meet(ball.position, body.velocity, cyralia.position)));
+			still = hein.localPosition.y == last && last != 0f ? still + 1 : 0;
+			if(still != 30) continue;
+			stood++;
+			Assert.NotEqual("tabletennis_01_move", animation.GetCurrent(0).ToString());
+		}
+		Assert.True(stood > 0);
+	}
+
+	/// <summary>
 	/// Presses on Cyralia, drags her by the given world offset and lets go.
 	/// </summary>
 	static void drag(Vector3 by){
@@ -134,6 +158,18 @@ public class BallsTests {
 		// Three baskets make 9, more than either robot can have.
 		Assert.Equal("GoldMedal", Play.medal("Basketball"));
 		Assert.Equal(0, Player.errors);
+	}
+
+	/// <summary>
+	/// While Cyralia aims, the arrow stands 50 plus half again the pull's length along the indicator,
+	/// which stands over the ball, away from the world's origin.
+	/// </summary>
+	[Fact]
+	public void theArrowMovesAlongTheIndicatorByThePull(){
+		open("Basketball");
+		Play.run("down 600 400", "move 508 308");
+		Transform arrow = GameObject.Find("Game").GetComponent<GameBase>().basketball.indicator.arrow.transform;
+		Assert.Equal(50f + 1.5f * Mathf.Sqrt(2f * 92f * 92f), arrow.localPosition.x, 2);
 	}
 
 	/// <summary>
