@@ -58,7 +58,8 @@ public class LevelButton : ButtonBase
     public void onPressLockedButton()
     {
         setEnable(true);
-        CameraDrag.setEnable(true);
+        if (enableCameraDrag)
+            CameraDrag.setEnable(true);
     }
 
     public void openLevel()
