@@ -194,15 +194,15 @@ public class Basketball : MonoBehaviour {
 
     private void updateShot() {
         touchPos = Input.mousePosition;
-        UnityEngine.Vector3 vec = startTouchPos - touchPos;
+        UnityEngine.Vector3 pull = startTouchPos - touchPos;
         // The angle is in degrees, clamped to 0..90 so the aim stays up and to the right. Because
         // of the clamp, the check for values below 0 that follows never fires.
-        float num = Mathf.Clamp(Mathf.Atan2(vec.y, vec.x) * 57.29578f, 0f, 90f);
-        UnityEngine.Quaternion rota = UnityEngine.Quaternion.Euler(0f, 0f, num);
+        float angle = Mathf.Clamp(Mathf.Atan2(pull.y, pull.x) * 57.29578f, 0f, 90f);
+        UnityEngine.Quaternion rota = UnityEngine.Quaternion.Euler(0f, 0f, angle);
         this.distance = UnityEngine.Vector3.Distance(this.touchPos, this.startTouchPos);
-        if (num < 0f)
+        if (angle < 0f)
         {
-            num += 360f;
+            angle += 360f;
         }
         ball.moveShot(rota);
         if (!setUpShot){
