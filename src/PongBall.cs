@@ -29,7 +29,7 @@ public class PongBall : MonoBehaviour {
 
 	void Start () {
 		startPosition = transform.localPosition;
-		// Half the serve distance from the centre line; the arc height mx is measured relative to
+		// Half the serve distance from the centre line; the arc height is measured relative to
 		// this point, e.g. startPosition.x = -8 gives nullPos = 4.
 		nullPos = Mathf.Abs(startPosition.x / 2f);
 		shadowScale = shadow.transform.localScale.x;
@@ -166,7 +166,7 @@ public class PongBall : MonoBehaviour {
 
 	void Update () {
 
-		float mx = 0;
+		float height = 0;
 
 		if(isService){
 
@@ -198,24 +198,24 @@ public class PongBall : MonoBehaviour {
 
 		}
 
-		// mx is the fake height: it is largest at the hitter's end and falls to 0 at nullPos,
+		// The fake height is largest at the hitter's end and falls to 0 at nullPos,
 		// where the ball appears to touch the table.
 		if(direction == "right"){
 
 			if(isService && isStarted){
 
-				// Example: startPosition.x = -8, nullPos = 4 gives mx = |4 - 8| / 8 = 0.5.
-				mx = Mathf.Abs(nullPos - Mathf.Abs(startPosition.x)) / 8f;
+				// Example: startPosition.x = -8, nullPos = 4 gives height = |4 - 8| / 8 = 0.5.
+				height = Mathf.Abs(nullPos - Mathf.Abs(startPosition.x)) / 8f;
 
 			} else if(!isService) {
 
 				if(transform.localPosition.x < 0){
 
-					mx = Mathf.Abs(nullPos - Mathf.Abs(startPosition.x)) / 8f;
+					height = Mathf.Abs(nullPos - Mathf.Abs(startPosition.x)) / 8f;
 
 				} else {
 
-					mx = Mathf.Abs(Mathf.Abs(transform.localPosition.x) - nullPos) / 8f;
+					height = Mathf.Abs(Mathf.Abs(transform.localPosition.x) - nullPos) / 8f;
 
 				}
 
@@ -225,11 +225,11 @@ public class PongBall : MonoBehaviour {
 
 			if(transform.localPosition.x > 0){
 
-				mx = Mathf.Abs(nullPos - Mathf.Abs(startPosition.x)) / 8f;
+				height = Mathf.Abs(nullPos - Mathf.Abs(startPosition.x)) / 8f;
 
 			} else {
 
-				mx = Mathf.Abs(nullPos - Mathf.Abs(transform.localPosition.x)) / 8f;
+				height = Mathf.Abs(nullPos - Mathf.Abs(transform.localPosition.x)) / 8f;
 
 			}
 
@@ -238,23 +238,23 @@ public class PongBall : MonoBehaviour {
 		// Ball at rest stays flat on its shadow.
 		if(!isStarted){
 
-			mx = 0;
+			height = 0;
 
 		}
 
 		ballImage.position = transform.position;
 
 		// Shadow drops down and right as the ball rises, and shrinks while the ball grows.
-		float xPos = transform.localPosition.x + Mathf.Abs(mx);
-		float yPos = transform.localPosition.y - Mathf.Abs(mx);
+		float xPos = transform.localPosition.x + Mathf.Abs(height);
+		float yPos = transform.localPosition.y - Mathf.Abs(height);
 
 		Vector3 pos = new Vector3(xPos, yPos, shadow.transform.localPosition.z);
 		shadow.localPosition = pos;
 
-		float scale = shadowScale - (mx / 10f);
+		float scale = shadowScale - (height / 10f);
 		shadow.localScale = new Vector3(scale, scale, scale);
 
-		scale = ballScale + (mx / 10f);
+		scale = ballScale + (height / 10f);
 		ballImage.localScale = new Vector3(scale, scale, scale);
 		
 		if(isStarted){
@@ -263,7 +263,7 @@ public class PongBall : MonoBehaviour {
 					
 				// Table sound plays once per flight, near the bounce point; returnBall and the
 				// serve re-arm it.
-				if(mx <= 0.1f){
+				if(height <= 0.1f){
 						
 					tableSoundEnable = false;
 					SoundFX.playSound("table", "SFX");
