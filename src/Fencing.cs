@@ -67,9 +67,9 @@ public class Fencing : MonoBehaviour {
 	
 	
 	public void startFight(){
-		ProCamera2D p = Camera.main.GetComponent<ProCamera2D> ();
-		if(p){
-			p.enabled = false;
+		ProCamera2D proCamera2D = Camera.main.GetComponent<ProCamera2D> ();
+		if(proCamera2D){
+			proCamera2D.enabled = false;
 		}
 		
 	}

@@ -59,10 +59,10 @@ public class Pong : MonoBehaviour
 
     public void startFight()
     {
-        ProCamera2D p = Camera.main.GetComponent<ProCamera2D>();
-        if (p)
+        ProCamera2D proCamera2D = Camera.main.GetComponent<ProCamera2D>();
+        if (proCamera2D)
         {
-            p.enabled = false;
+            proCamera2D.enabled = false;
         }
     }
 
@@ -146,12 +146,12 @@ public class Pong : MonoBehaviour
     public void setPodium()
     {
         UIHolder.SetActive(false);
-        Main m = null;
+        Main main = null;
 
         // Works without a Main object; the podium is still built but no medal is stored.
         if (GameObject.Find("Main"))
         {
-            m = GameObject.Find("Main").GetComponent<Main>();
+            main = GameObject.Find("Main").GetComponent<Main>();
         }
 
         // result counts sets won, 0 to 2, and picks bronze, silver or gold; rivals are ordered by
@@ -171,9 +171,9 @@ public class Pong : MonoBehaviour
             }
             gameBase.runningInList.Add("Cyralia");
 
-            if (m)
+            if (main)
             {
-                m.registerMedal("PingPong", "BronzeMedal");
+                main.registerMedal("PingPong", "BronzeMedal");
             }
         }
 
@@ -192,9 +192,9 @@ public class Pong : MonoBehaviour
                 gameBase.runningInList.Add("Cyralia");
                 gameBase.runningInList.Add("Hein");
             }
-            if (m)
+            if (main)
             {
-                m.registerMedal("PingPong", medal);
+                main.registerMedal("PingPong", medal);
             }
         }
 
@@ -213,9 +213,9 @@ public class Pong : MonoBehaviour
                 gameBase.runningInList.Add("Hein");
             }
 
-            if (m)
+            if (main)
             {
-                m.registerMedal("PingPong", "GoldMedal");
+                main.registerMedal("PingPong", "GoldMedal");
             }
         }
 
