@@ -202,11 +202,11 @@ public class TennisBall : MonoBehaviour
             shadow.localPosition = newPos;
 
             // A higher ball shrinks the shadow and enlarges the image by posDiff/20 each.
-            float shadowScale = this.shadowScale - (posDiff / 20);
-            shadow.localScale = new Vector3(shadowScale, shadowScale, shadowScale);
+            float scale = shadowScale - (posDiff / 20);
+            shadow.localScale = new Vector3(scale, scale, scale);
 
-            shadowScale = ballScale + (posDiff / 20);
-            ballImage.localScale = new Vector3(shadowScale, shadowScale, shadowScale);
+            scale = ballScale + (posDiff / 20);
+            ballImage.localScale = new Vector3(scale, scale, scale);
 
             if (isStarted)
             {
