@@ -223,8 +223,6 @@ public class PongPlayerBase : MonoBehaviour {
 
 			SoundFX.playSound("service", "SFX");
 
-			float ballVelocity = ball.body.velocity.x;
-
 			if(!isRival){
 
 				rival.followBall = true;

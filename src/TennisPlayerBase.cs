@@ -209,7 +209,6 @@ public class TennisPlayerBase : MonoBehaviour
     {
         if (coll.gameObject.name == "Ball")
         {
-            float xVelocity = ball.body.velocity.x;
             if (!isRival)
             {
                 rival.followBall = true;

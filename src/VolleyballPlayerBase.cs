@@ -198,7 +198,6 @@ public class VolleyballPlayerBase : MonoBehaviour
         if (coll.gameObject.name == "Ball")
         {
             SoundFX.playSound("service", "SFX");
-            float xVelocity = ball.body.velocity.x;
             
             if (!isRival)
             {
