@@ -248,8 +248,7 @@ public class PongBall : MonoBehaviour {
 		float xPos = transform.localPosition.x + Mathf.Abs(height);
 		float yPos = transform.localPosition.y - Mathf.Abs(height);
 
-		Vector3 pos = new Vector3(xPos, yPos, shadow.transform.localPosition.z);
-		shadow.localPosition = pos;
+		shadow.localPosition = new Vector3(xPos, yPos, shadow.transform.localPosition.z);
 
 		float scale = shadowScale - (height / 10f);
 		shadow.localScale = new Vector3(scale, scale, scale);

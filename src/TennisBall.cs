@@ -198,8 +198,7 @@ public class TennisBall : MonoBehaviour
         {
             float posX = transform.localPosition.x;
             float posY = transform.localPosition.y - Mathf.Abs(posDiff);
-            Vector3 newPos = new Vector3(posX, posY, shadow.transform.localPosition.z);
-            shadow.localPosition = newPos;
+            shadow.localPosition = new Vector3(posX, posY, shadow.transform.localPosition.z);
 
             // A higher ball shrinks the shadow and enlarges the image by posDiff/20 each.
             float scale = shadowScale - (posDiff / 20);

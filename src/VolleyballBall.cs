@@ -95,8 +95,7 @@ public class VolleyballBall : MonoBehaviour {
 		body.isKinematic = false;
 		// Integer Random.Range excludes the upper bound, so every entry in services can be chosen.
 		int rand = Random.Range (0, services.Count);
-		Vector2 v = services [rand];
-		body.AddForce (v);
+		body.AddForce (services [rand]);
 	}
 
 	void OnCollisionEnter2D (Collision2D coll) {
@@ -213,7 +212,6 @@ public class VolleyballBall : MonoBehaviour {
 		ballImage.rotation = transform.rotation;
 
 		// The shadow follows the ball horizontally but stays at ground height.
-		Vector3 shadowVec = new Vector3 (transform.localPosition.x, 0f, 0f);
-		shadow.localPosition = shadowVec;
+		shadow.localPosition = new Vector3 (transform.localPosition.x, 0f, 0f);
 	}
 }
