@@ -198,15 +198,14 @@ public class TennisBall : MonoBehaviour
         {
             float posX = transform.localPosition.x;
             float posY = transform.localPosition.y - Mathf.Abs(posDiff);
-            Vector3 newPos = new Vector3(posX, posY, shadow.transform.localPosition.z);
-            shadow.localPosition = newPos;
+            shadow.localPosition = new Vector3(posX, posY, shadow.transform.localPosition.z);
 
             // A higher ball shrinks the shadow and enlarges the image by posDiff/20 each.
-            float shadowScale = this.shadowScale - (posDiff / 20);
-            shadow.localScale = new Vector3(shadowScale, shadowScale, shadowScale);
+            float scale = shadowScale - (posDiff / 20);
+            shadow.localScale = new Vector3(scale, scale, scale);
 
-            shadowScale = ballScale + (posDiff / 20);
-            ballImage.localScale = new Vector3(shadowScale, shadowScale, shadowScale);
+            scale = ballScale + (posDiff / 20);
+            ballImage.localScale = new Vector3(scale, scale, scale);
 
             if (isStarted)
             {
