@@ -34,7 +34,7 @@ public class CameraBehaviour1 : MonoBehaviour {
 
 				// Aims halfway between rider and ground, then shifts 3 right and 2.5 up; z stays
 				// at -10.
-				Vector3 camTarget = Vector3.Lerp(player.transform.position, (Vector3)hits[i].point, 0.5f);
+				Vector3 camTarget = Vector3.Lerp(player.transform.position, hits[i].point, 0.5f);
 				transform.position = new Vector3(camTarget.x + 3, camTarget.y + 2.5f, -10);
 			}
 		}
