@@ -52,20 +52,17 @@ public class RaceResultPanel : MonoBehaviour
 		if (itemName == "Cyralia") {
 			timeCyralia = Time.time - startTime;
 			times.Add (timeCyralia);
-			string s = timeCyralia.ToString ("F2", CultureInfo.InvariantCulture);
-			convertTimeToString (s, resultLabelCyralia);
+			convertTimeToString (timeCyralia.ToString ("F2", CultureInfo.InvariantCulture), resultLabelCyralia);
 
 		} else if (itemName == "Hein") {
 			timeHein = Time.time - startTime;
 			times.Add (timeHein);
-			string s = timeHein.ToString ("F2", CultureInfo.InvariantCulture);
-			convertTimeToString (s, resultLabelHein);
+			convertTimeToString (timeHein.ToString ("F2", CultureInfo.InvariantCulture), resultLabelHein);
 
 		} else if (itemName == "Hinnerk") {
 			timeHinnerk = Time.time - startTime;
 			times.Add (timeHinnerk);
-			string s = timeHinnerk.ToString ("F2", CultureInfo.InvariantCulture);
-			convertTimeToString (s, resultLabelHinnerk);
+			convertTimeToString (timeHinnerk.ToString ("F2", CultureInfo.InvariantCulture), resultLabelHinnerk);
 		}
 
 		// Counts every call, so a name that matches no branch still advances toward 3.

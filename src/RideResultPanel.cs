@@ -32,10 +32,8 @@ public class RideResultPanel : MonoBehaviour
 		hideDisplays ();
 		cyraliaPosition = 1;
 		// Range's upper bound is exclusive for ints, so rivals get 1 to 9.
-		int random = UnityEngine.Random.Range (1, 10);
-		resultHein = random;
-		random = UnityEngine.Random.Range (1, 10);
-		resultHinnerk = random;
+		resultHein = UnityEngine.Random.Range (1, 10);
+		resultHinnerk = UnityEngine.Random.Range (1, 10);
 		if (resultHinnerk == resultHein)
 			resultHinnerk = resultHein + 1;
 		resultLabelHein.text = resultHein.ToString ();
