@@ -71,24 +71,24 @@ public class RaceResultPanel : MonoBehaviour
 		// Ranking runs only on exactly the third call; later calls add nothing to the ranking.
 		if (counter == 3) {
 			times.Sort ();		
-			float i1 = 0;
-			float i2 = 0;
-			float i3 = 0;
+			float rankCyralia = 0;
+			float rankHein = 0;
+			float rankHinnerk = 0;
 			int j = 0;
 			foreach (float f in times) {		
 				j++;
 				// Equal times give both characters the later rank, since every match overwrites.
 				if (f == timeCyralia) {
 					positionCyralia.text = j + ".";
-					i1 = j;
+					rankCyralia = j;
 				}
 				if (f == timeHein) {
 					positionHein.text = j + ".";
-					i2 = j;
+					rankHein = j;
 				}
 				if (f == timeHinnerk) {
 					positionHinnerk.text = j + ".";
-					i3 = j;
+					rankHinnerk = j;
 				}
 			}
 
@@ -96,21 +96,21 @@ public class RaceResultPanel : MonoBehaviour
 			float beginX;
 
 			// Delay is rank / 4, so rank 1 starts at 0.25 s, rank 3 at 0.75 s.
-			LeanTween.alphaCanvas (displayCyralia, 1, speed / 3f).setDelay (i1 / 4f);
+			LeanTween.alphaCanvas (displayCyralia, 1, speed / 3f).setDelay (rankCyralia / 4f);
 			beginX = displayCyralia.transform.localPosition.x;
 			// Jumps 250 units left instantly so the tween below slides back to the start x.
 			LeanTween.moveLocalX (displayCyralia.gameObject, beginX - 250, 0);
-			LeanTween.moveLocalX (displayCyralia.gameObject, beginX, speed).setEase (LeanTweenType.easeInOutQuint).setDelay (i1 / 4f);
+			LeanTween.moveLocalX (displayCyralia.gameObject, beginX, speed).setEase (LeanTweenType.easeInOutQuint).setDelay (rankCyralia / 4f);
 
-			LeanTween.alphaCanvas (displayHein, 1, speed / 3f).setDelay (i2 / 4f);
+			LeanTween.alphaCanvas (displayHein, 1, speed / 3f).setDelay (rankHein / 4f);
 			beginX = displayHein.transform.localPosition.x;
 			LeanTween.moveLocalX (displayHein.gameObject, beginX - 250, 0);
-			LeanTween.moveLocalX (displayHein.gameObject, beginX, speed).setEase (LeanTweenType.easeInOutQuint).setDelay (i2 / 4f);
+			LeanTween.moveLocalX (displayHein.gameObject, beginX, speed).setEase (LeanTweenType.easeInOutQuint).setDelay (rankHein / 4f);
 
-			LeanTween.alphaCanvas (displayHinnerk, 1, speed / 3f).setDelay (i3 / 4f);
+			LeanTween.alphaCanvas (displayHinnerk, 1, speed / 3f).setDelay (rankHinnerk / 4f);
 			beginX = displayHinnerk.transform.localPosition.x;
 			LeanTween.moveLocalX (displayHinnerk.gameObject, beginX - 250, 0);
-			LeanTween.moveLocalX (displayHinnerk.gameObject, beginX, speed).setEase (LeanTweenType.easeInOutQuint).setDelay (i3 / 4f);
+			LeanTween.moveLocalX (displayHinnerk.gameObject, beginX, speed).setEase (LeanTweenType.easeInOutQuint).setDelay (rankHinnerk / 4f);
 
 		}
 
@@ -123,8 +123,8 @@ public class RaceResultPanel : MonoBehaviour
 	void convertTimeToString (string timeString, Text label)
 	{
 
-		string[] s = timeString.Split (char.Parse ("."));
-		int seconds = int.Parse (s [0]);
+		string[] parts = timeString.Split (char.Parse ("."));
+		int seconds = int.Parse (parts [0]);
 		float i = seconds / 60;
 		int min = (int)i; 
 		string mins = min.ToString ();
@@ -135,6 +135,6 @@ public class RaceResultPanel : MonoBehaviour
 		if (secs < 10)
 			sec = secs.ToString ();
 		// Whole minutes, if any, go in front of the seconds within the minute.
-		label.text = (min > 0 ? mins + ":" + secs.ToString ("00") : sec) + ":" + s [1];
+		label.text = (min > 0 ? mins + ":" + secs.ToString ("00") : sec) + ":" + parts [1];
 	}
 }
