@@ -83,8 +83,8 @@ public class KayakResultPanel : MonoBehaviour
     {
         float time = Time.time - startTime;
         // "F0" rounds the elapsed seconds to a whole number before parsing, e.g. 12.6 becomes 13.
-        string minutes = (time).ToString("F0");
-        currentTime = int.Parse(minutes) + penalty;
+        string seconds = (time).ToString("F0");
+        currentTime = int.Parse(seconds) + penalty;
         convertTimeToString(currentTime, resultLabel);
     }
 
@@ -93,17 +93,17 @@ public class KayakResultPanel : MonoBehaviour
         // Integer division happens before the float conversion, so 125 gives 2 minutes and 5
         // seconds.
         float timeF = time / 60;
-        int timeI = (int)timeF;
-        string minutes = timeI.ToString();
-        if (timeI < 10)
+        int wholeMinutes = (int)timeF;
+        string minutes = wholeMinutes.ToString();
+        if (wholeMinutes < 10)
         {
-            minutes = "0" + timeI.ToString();
+            minutes = "0" + wholeMinutes.ToString();
         }
-        int time2 = time - (60 * timeI);
-        string seconds = time2.ToString();
-        if (time2 < 10)
+        int restSeconds = time - (60 * wholeMinutes);
+        string seconds = restSeconds.ToString();
+        if (restSeconds < 10)
         {
-            seconds = "0" + time2.ToString();
+            seconds = "0" + restSeconds.ToString();
         }
         label.text = minutes + ":" + seconds;
     }
