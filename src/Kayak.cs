@@ -64,14 +64,14 @@ public class Kayak : MonoBehaviour
         // Z is the camera distance so ScreenToWorldPoint lands on the boat's plane.
         Vector3 mousePos = new Vector3(0f, Input.mousePosition.y, -Camera.main.transform.position.z);
 
-        Vector3 mousePos2 = Camera.main.ScreenToWorldPoint(mousePos);
-        mouseOffset = this.transform.localPosition - mousePos2;
-        startYPos = mousePos2.y;
-        lastYPos = mousePos2.y;
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(mousePos);
+        mouseOffset = this.transform.localPosition - worldPos;
+        startYPos = worldPos.y;
+        lastYPos = worldPos.y;
         dir = "forward";
         changeDir = false;
-        dynamicPos = mousePos2.y;
-        dynamicPos = Mathf.Abs(mousePos2.y - this.transform.position.y);
+        dynamicPos = worldPos.y;
+        dynamicPos = Mathf.Abs(worldPos.y - this.transform.position.y);
     }
 
     public void move(bool mouseIsDown)
@@ -80,11 +80,11 @@ public class Kayak : MonoBehaviour
         {
             Vector3 mousePos = new Vector3(0f, Input.mousePosition.y, -Camera.main.transform.position.z);
 
-            Vector3 mousePos2 = Camera.main.ScreenToWorldPoint(mousePos);
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(mousePos);
 
-            float mousePos3 = mousePos2.y;
+            float pointerY = worldPos.y;
 
-            if (mousePos3 > this.transform.position.y)
+            if (pointerY > this.transform.position.y)
             {
                 dir = "left";
             }
@@ -93,7 +93,7 @@ public class Kayak : MonoBehaviour
                 dir = "right";
             }
 
-            dynamicPos = Mathf.Abs(mousePos3 - this.transform.position.y);
+            dynamicPos = Mathf.Abs(pointerY - this.transform.position.y);
 
             if (dir == "right")
             {
@@ -113,9 +113,9 @@ public class Kayak : MonoBehaviour
 
             // Within 0.05 units of the pointer height, vertical speed is cut so the boat settles
             // instead of swinging past.
-            if (this.transform.position.y <= (mousePos3 + 0.05f))
+            if (this.transform.position.y <= (pointerY + 0.05f))
             {
-                if (this.transform.position.y >= (mousePos3 - 0.05f))
+                if (this.transform.position.y >= (pointerY - 0.05f))
                 {
                     body.velocity = new Vector3(body.velocity.x, 0);
                 }
@@ -132,7 +132,7 @@ public class Kayak : MonoBehaviour
                 body.velocity = new Vector2(body.velocity.x + 0.25f, body.velocity.y);
             }
 
-            lastYPos = mousePos3;
+            lastYPos = pointerY;
             
         }
         else
