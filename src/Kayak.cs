@@ -167,9 +167,9 @@ public class Kayak : MonoBehaviour
        
     public void syncCamera()
     {
-        Vector3 CAPos = Camera.main.transform.position;
-        Vector3 CPos = new Vector3(this.transform.position.x + cameraOffset, CAPos.y, CAPos.z);
-        Camera.main.transform.position = CPos;
+        Vector3 camPos = Camera.main.transform.position;
+        Vector3 newCamPos = new Vector3(this.transform.position.x + cameraOffset, camPos.y, camPos.z);
+        Camera.main.transform.position = newCamPos;
     }
 
     void finishGame()
@@ -234,8 +234,8 @@ public class Kayak : MonoBehaviour
             }
             gameBase.runningInList.Add("Cyralia");
         }
-        Main m = GameObject.Find("Main").GetComponent<Main>();
-        m.registerMedal("Kayak", medal);
+        Main main = GameObject.Find("Main").GetComponent<Main>();
+        main.registerMedal("Kayak", medal);
 
         gameBase.preparePodium();
     }
@@ -256,19 +256,19 @@ public class Kayak : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D coll)
     {
-        KayakGate g = coll.GetComponentInParent<KayakGate>();
-        if (g)
+        KayakGate gate = coll.GetComponentInParent<KayakGate>();
+        if (gate)
         {
             // Leaving the inner area always resumes paddling; only a gate not yet passed counts.
-            if (!g.passed || coll.name == "inside")
+            if (!gate.passed || coll.name == "inside")
             {
                 if (coll.name == "inside")
                 {
                     // A gate counts only when the boat leaves it on the far side, so backing out
                     // leaves it open to be passed again.
-                    if (!g.passed && this.transform.position.x > coll.transform.position.x)
+                    if (!gate.passed && this.transform.position.x > coll.transform.position.x)
                     {
-                        g.passed = true;
+                        gate.passed = true;
                         resultPanel.setResult(true);
                     }                    
                     skeletonAnimation.state.SetAnimation(0, "paddling", true);
@@ -278,15 +278,15 @@ public class Kayak : MonoBehaviour
         }
         // Outside colliders mark a missed gate and add a penalty; passed stops a gate from
         // counting twice.
-        if (g)
+        if (gate)
         {
-            if (!g.passed)
+            if (!gate.passed)
             {
                 if (coll.name == "outside")
                 {                    
                     if (this.transform.position.x > coll.transform.position.x)
                     {
-                        g.passed = true;
+                        gate.passed = true;
                         resultPanel.setResult(false);
                     }                    
                     skeletonAnimation.state.SetAnimation(0, "paddling", true);
