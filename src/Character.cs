@@ -369,11 +369,11 @@ public class Character : MonoBehaviour {
 			}
 			if(gameBase.gameName == "Dash" || gameBase.gameName == "Swim")
 			{
-				float temp = currentMotorSpeed/maxSpeed;
+				float speedRatio = currentMotorSpeed/maxSpeed;
 				// Below 30% of max speed the running sound is stopped instead of pitched down.
-				if(temp > 0.3)
+				if(speedRatio > 0.3)
 				{
-					pitchSound("running", temp);
+					pitchSound("running", speedRatio);
 				}
 				else
 				{
@@ -790,12 +790,12 @@ public class Character : MonoBehaviour {
 		hurdle.crashHundle();
 		jumpEnable = false;
 		skeletonAnimation.state.SetAnimation(0, hurdleCrash, false);
-		float timet = skeletonAnimation.skeleton.data.FindAnimation(hurdleCrash).duration;
+		float time = skeletonAnimation.skeleton.data.FindAnimation(hurdleCrash).duration;
 		// Speed drops to two thirds of normal for the crash and returns to full when the crash
 		// animation ends.
-		LeanTween.delayedCall(timet, resetAutoSpeed);
-		LeanTween.delayedCall(timet/2f, resetRunningSound);
-		LeanTween.delayedCall(gameObject, timet+0.2f, resetJumpEnable);
+		LeanTween.delayedCall(time, resetAutoSpeed);
+		LeanTween.delayedCall(time/2f, resetRunningSound);
+		LeanTween.delayedCall(gameObject, time+0.2f, resetJumpEnable);
 
 		if(gameBase.gameName == "Hurdle")
 		{
