@@ -41,7 +41,7 @@ public class Character : MonoBehaviour {
 
 	private int clickCount;
 	private float lastClickTime;
-	private float tempDiv;
+	private float cameraLag;
 	private float multiplier;
 	private float halfScreen;
 	private float originMotorSpeed;
@@ -490,38 +490,38 @@ public class Character : MonoBehaviour {
 
 	public void syncCamera()
 	{
-		Vector3 camObject = Camera.main.transform.position;//kamera
-		Vector3 obj = transform.position;//körper/cyralia
+		Vector3 camPos = Camera.main.transform.position;//kamera
+		Vector3 racerPos = transform.position;//körper/cyralia
 		
 		// -1000 marks the first call; the offset is taken once from the camera's start position.
 		if(cameraOffset <= -100f)
 		{
-			cameraOffset = Camera.main.transform.position.x - obj.x;
+			cameraOffset = Camera.main.transform.position.x - racerPos.x;
 
-			tempDiv = -cameraOffset;
+			cameraLag = -cameraOffset;
 		}
 
-		float moveY = camObject.y;
+		float moveY = camPos.y;
 		if(gameBase.gameName == "Bike")
 		{
 			// -1000 marks unset ground positions. The camera stays at the ground height until the
 			// rider climbs 0.5 above it, then follows the height change.
 			if(groundPos < -100f)
 			{
-				groundPos = obj.y + 4.9f;
+				groundPos = racerPos.y + 4.9f;
 			}
 
 			if(!lastIncrease) 
 			{
-				if(obj.y + 4.9f >= (groundPos + 0.5f))
+				if(racerPos.y + 4.9f >= (groundPos + 0.5f))
 				{
 					if(groundDiv < -100f)
 					{
-						camGroundPos = camObject.y;
-						groundDiv = obj.y;
+						camGroundPos = camPos.y;
+						groundDiv = racerPos.y;
 					}
 					
-					moveY = obj.y - groundDiv + camGroundPos;
+					moveY = racerPos.y - groundDiv + camGroundPos;
 				}
 				else
 				{
@@ -531,7 +531,7 @@ public class Character : MonoBehaviour {
 			}
 			else
 			{
-				moveY = obj.y + 4.9f;
+				moveY = racerPos.y + 4.9f;
 			}
 		}
 
@@ -539,57 +539,57 @@ public class Character : MonoBehaviour {
 		// ahead by halfScreen, second centres, first looks back.
 		if(position == 3)
 		{
-			if(tempDiv != -halfScreen)
+			if(cameraLag != -halfScreen)
 			{
-				if( tempDiv + multiplier < -halfScreen)
+				if( cameraLag + multiplier < -halfScreen)
 				{
-					tempDiv += multiplier;
+					cameraLag += multiplier;
 				}
-				else if (tempDiv - multiplier > -halfScreen)
+				else if (cameraLag - multiplier > -halfScreen)
 				{
-					tempDiv -= multiplier;
+					cameraLag -= multiplier;
 				}
 			}
 			else
 			{
-				tempDiv = -halfScreen;
+				cameraLag = -halfScreen;
 			}
 
 		}
 		else if (position == 2)
 		{
-			if(tempDiv != 0)
+			if(cameraLag != 0)
 			{
-				// The steps only go toward 0 while further than one step away, so tempDiv can stop
+				// The steps only go toward 0 while further than one step away, so cameraLag can stop
 				// short of 0 and never take the else branch.
-				if(tempDiv - multiplier > 00)
+				if(cameraLag - multiplier > 00)
 				{
-					tempDiv -= multiplier;
+					cameraLag -= multiplier;
 				}
-				else if (tempDiv + multiplier < 00)
+				else if (cameraLag + multiplier < 00)
 				{
-					tempDiv += multiplier;
+					cameraLag += multiplier;
 				}
 			}
 			else
 			{
-				tempDiv = 0;
+				cameraLag = 0;
 			}
 			
 		}
 		else if (position == 1)
 		{
-			if(tempDiv + multiplier < halfScreen)
+			if(cameraLag + multiplier < halfScreen)
 			{
-				tempDiv += multiplier;
+				cameraLag += multiplier;
 			}
 			else
 			{
-				tempDiv = halfScreen;
+				cameraLag = halfScreen;
 			}
 		}
 
-		Vector3 newPos = new Vector3(obj.x-tempDiv, moveY, camObject.z);
+		Vector3 newPos = new Vector3(racerPos.x-cameraLag, moveY, camPos.z);
 		Camera.main.transform.position = newPos;
 
 	}
