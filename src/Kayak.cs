@@ -64,14 +64,14 @@ public class Kayak : MonoBehaviour
         // Z is the camera distance so ScreenToWorldPoint lands on the boat's plane.
         Vector3 mousePos = new Vector3(0f, Input.mousePosition.y, -Camera.main.transform.position.z);
 
-        Vector3 mousePos2 = Camera.main.ScreenToWorldPoint(mousePos);
-        mouseOffset = this.transform.localPosition - mousePos2;
-        startYPos = mousePos2.y;
-        lastYPos = mousePos2.y;
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(mousePos);
+        mouseOffset = this.transform.localPosition - worldPos;
+        startYPos = worldPos.y;
+        lastYPos = worldPos.y;
         dir = "forward";
         changeDir = false;
-        dynamicPos = mousePos2.y;
-        dynamicPos = Mathf.Abs(mousePos2.y - this.transform.position.y);
+        dynamicPos = worldPos.y;
+        dynamicPos = Mathf.Abs(worldPos.y - this.transform.position.y);
     }
 
     public void move(bool mouseIsDown)
@@ -80,11 +80,11 @@ public class Kayak : MonoBehaviour
         {
             Vector3 mousePos = new Vector3(0f, Input.mousePosition.y, -Camera.main.transform.position.z);
 
-            Vector3 mousePos2 = Camera.main.ScreenToWorldPoint(mousePos);
+            Vector3 worldPos = Camera.main.ScreenToWorldPoint(mousePos);
 
-            float mousePos3 = mousePos2.y;
+            float pointerY = worldPos.y;
 
-            if (mousePos3 > this.transform.position.y)
+            if (pointerY > this.transform.position.y)
             {
                 dir = "left";
             }
@@ -93,7 +93,7 @@ public class Kayak : MonoBehaviour
                 dir = "right";
             }
 
-            dynamicPos = Mathf.Abs(mousePos3 - this.transform.position.y);
+            dynamicPos = Mathf.Abs(pointerY - this.transform.position.y);
 
             if (dir == "right")
             {
@@ -113,9 +113,9 @@ public class Kayak : MonoBehaviour
 
             // Within 0.05 units of the pointer height, vertical speed is cut so the boat settles
             // instead of swinging past.
-            if (this.transform.position.y <= (mousePos3 + 0.05f))
+            if (this.transform.position.y <= (pointerY + 0.05f))
             {
-                if (this.transform.position.y >= (mousePos3 - 0.05f))
+                if (this.transform.position.y >= (pointerY - 0.05f))
                 {
                     body.velocity = new Vector3(body.velocity.x, 0);
                 }
@@ -132,7 +132,7 @@ public class Kayak : MonoBehaviour
                 body.velocity = new Vector2(body.velocity.x + 0.25f, body.velocity.y);
             }
 
-            lastYPos = mousePos3;
+            lastYPos = pointerY;
             
         }
         else
@@ -167,9 +167,9 @@ public class Kayak : MonoBehaviour
        
     public void syncCamera()
     {
-        Vector3 CAPos = Camera.main.transform.position;
-        Vector3 CPos = new Vector3(this.transform.position.x + cameraOffset, CAPos.y, CAPos.z);
-        Camera.main.transform.position = CPos;
+        Vector3 camPos = Camera.main.transform.position;
+        Vector3 newCamPos = new Vector3(this.transform.position.x + cameraOffset, camPos.y, camPos.z);
+        Camera.main.transform.position = newCamPos;
     }
 
     void finishGame()
@@ -234,8 +234,8 @@ public class Kayak : MonoBehaviour
             }
             gameBase.runningInList.Add("Cyralia");
         }
-        Main m = GameObject.Find("Main").GetComponent<Main>();
-        m.registerMedal("Kayak", medal);
+        Main main = GameObject.Find("Main").GetComponent<Main>();
+        main.registerMedal("Kayak", medal);
 
         gameBase.preparePodium();
     }
@@ -256,19 +256,19 @@ public class Kayak : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D coll)
     {
-        KayakGate g = coll.GetComponentInParent<KayakGate>();
-        if (g)
+        KayakGate gate = coll.GetComponentInParent<KayakGate>();
+        if (gate)
         {
             // Leaving the inner area always resumes paddling; only a gate not yet passed counts.
-            if (!g.passed || coll.name == "inside")
+            if (!gate.passed || coll.name == "inside")
             {
                 if (coll.name == "inside")
                 {
                     // A gate counts only when the boat leaves it on the far side, so backing out
                     // leaves it open to be passed again.
-                    if (!g.passed && this.transform.position.x > coll.transform.position.x)
+                    if (!gate.passed && this.transform.position.x > coll.transform.position.x)
                     {
-                        g.passed = true;
+                        gate.passed = true;
                         resultPanel.setResult(true);
                     }                    
                     skeletonAnimation.state.SetAnimation(0, "paddling", true);
@@ -278,15 +278,15 @@ public class Kayak : MonoBehaviour
         }
         // Outside colliders mark a missed gate and add a penalty; passed stops a gate from
         // counting twice.
-        if (g)
+        if (gate)
         {
-            if (!g.passed)
+            if (!gate.passed)
             {
                 if (coll.name == "outside")
                 {                    
                     if (this.transform.position.x > coll.transform.position.x)
                     {
-                        g.passed = true;
+                        gate.passed = true;
                         resultPanel.setResult(false);
                     }                    
                     skeletonAnimation.state.SetAnimation(0, "paddling", true);
