@@ -129,8 +129,8 @@ public class HighDiving : MonoBehaviour
         // Performance points count at a fifth of their value against the start and landing
         // average.
         float weightForPerformance = 0.2f;
-        float timeSum = (float) cyralia.performancePoints * weightForPerformance;
-        float points = ((float) cyralia.startPoints + (float) cyralia.landingPoints) / 2.0f;
+        float timeSum = cyralia.performancePoints * weightForPerformance;
+        float points = (cyralia.startPoints + cyralia.landingPoints) / 2.0f;
         // E.g. start 3, landing 2, performance 5: (2.5 + 1) / 2 = 1.75, which falls in the middle
         // band and ranks 2.
         float totalRank = (points + timeSum) / 2.0f;

@@ -30,7 +30,7 @@ public class Shot : MonoBehaviour {
 	public void stopShot(){
 
 		// Leaves a faded copy of the shadow to mark where this throw landed.
-		GameObject passedShadow = Instantiate(shadow.gameObject) as GameObject;
+		GameObject passedShadow = Instantiate(shadow.gameObject);
 
 		passedShadow.transform.SetParent(shadow.parent);
 		passedShadow.transform.position = shadow.position;

@@ -30,7 +30,7 @@ public class WaterReflection : MonoBehaviour
         // never accumulates them.
         for (int i = 0; i < 20; i++)
         {
-            GameObject particle = (GameObject)Instantiate(masterParticle);
+            GameObject particle = Instantiate(masterParticle);
             particle.gameObject.SetActive(true);
             SpriteRenderer spriteRenderer = particle.GetComponent<SpriteRenderer>();
             spriteRenderer.sortingLayerName = sortingLayerName;
