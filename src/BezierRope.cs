@@ -27,9 +27,7 @@ public class BezierRope : MonoBehaviour {
             // A damped sine whose amplitude goes from 0 when taut (dist ≥ maxDist) up to 0.3 when
             // slack. At x = 1.5 the code divides by zero.
             float y = Mathf.Sin(7f * (x - 1.5f)) * Utils.convertRange(maxDist, 0f, 0, 0.3f, Mathf.Clamp(dist, 0, maxDist)) / (x - 1.5f);
-            Vector3 vecPos = new Vector3(x, y, 0);
-
-            lRenderer.SetPosition(i, vecPos);
+            lRenderer.SetPosition(i, new Vector3(x, y, 0));
         }
 
         transform.right = hammer.transform.position - this.transform.position;

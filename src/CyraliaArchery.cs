@@ -65,8 +65,7 @@ public class CyraliaArchery : MonoBehaviour {
 
 		LeanTween.delayedCall(gameObject, t, resetIdle);
 
-		Quaternion rot = Quaternion.Euler(0f, 0f, 0f);
-		bodyTransform.rotation = rot;
+		bodyTransform.rotation = Quaternion.Euler(0f, 0f, 0f);
 		rotate = false;
 	}
 

@@ -36,8 +36,7 @@ public class Shot : MonoBehaviour {
 		passedShadow.transform.position = shadow.position;
 		passedShadow.transform.localScale = shadow.localScale / 1.5f;
 
-		SpriteRenderer sr = passedShadow.GetComponent<SpriteRenderer>();
-		sr.color = new Color32(172, 255, 9, 35);
+		passedShadow.GetComponent<SpriteRenderer>().color = new Color32(172, 255, 9, 35);
 
 	}
 

@@ -261,10 +261,8 @@ public class ShotPut : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 
 		}
 
-		float diff = xPosCyralia * 1.5f;
-
 		signCyralia.transform.localPosition = new Vector3(startPos.x + xPosCyralia, signCyralia.transform.localPosition.y, signCyralia.transform.localPosition.z);
-		labelCyralia.text = diff.ToString("F1") + "m";
+		labelCyralia.text = (xPosCyralia * 1.5f).ToString("F1") + "m";
 
 		signCyralia.SetActive(true);
 
@@ -318,9 +316,7 @@ public class ShotPut : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 			// Reversed so the longest thrower is added first.
 			for(int i = runningInList.Count - 1; i >= 0; i--){
 
-				string name = runningInList[i];
-				
-				gameBase.addRunningInItem(name);
+				gameBase.addRunningInItem(runningInList[i]);
 
 			}
 
