@@ -4,26 +4,26 @@ using Spine.Unity;
 public class Duck : MonoBehaviour {
 
 	public SkeletonAnimation skeletonAnimation;
-	private float id;
+	private float landingPoints;
 
 	/// <summary>
 	/// The animation starts 0.8 s later; 2 picks the ok splash, 3 the great one with sound, any
 	/// other value the bad one.
 	/// </summary>
-	public void startAnimation(float num)
+	public void startAnimation(float points)
 	{
-		id = num;
+		landingPoints = points;
 		LeanTween.delayedCall(gameObject, 0.8f, playAnimation);
 	}
 
 	public void playAnimation()
 	{
 		string anim = "01_bad_splash";
-		if(id == 2f)
+		if(landingPoints == 2f)
 		{
 			anim = "01_ok-splash";
 		}
-		if(id == 3f)
+		if(landingPoints == 3f)
 		{
 			anim = "01_great_splash";
 			SoundFX.playSound("duck", "SFX");

@@ -95,23 +95,23 @@ public class HighDiving : MonoBehaviour
         string medal = "BronzeMedal";
         // result sums three per-dive ranks of 1 to 3, so the average runs 1 to 3; e.g. ranks 1,2,1
         // give 4/3 ≈ 1.33, gold.
-        float test = result / 3f;
-        print(result + " * " + test);
-        if (test < 1.5f)
+        float averageRank = result / 3f;
+        print(result + " * " + averageRank);
+        if (averageRank < 1.5f)
         {
             medal = "GoldMedal";
             gameBase.runningInList.Add("Cyralia");
             gameBase.runningInList.Add("Hein");
             gameBase.runningInList.Add("Hinnerk");
         }
-        else if ((test >= 1.5f) && (test <= 2.5f))
+        else if ((averageRank >= 1.5f) && (averageRank <= 2.5f))
         {
             medal = "SilverMedal";
             gameBase.runningInList.Add("Hinnerk");
             gameBase.runningInList.Add("Cyralia");
             gameBase.runningInList.Add("Hein");
         }
-        else if (test > 2.5f)
+        else if (averageRank > 2.5f)
         {
             medal = "BronzeMedal";
             gameBase.runningInList.Add("Hein");

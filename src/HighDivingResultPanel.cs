@@ -37,20 +37,20 @@ public class HighDivingResultPanel : MonoBehaviour
     {
         // Rank 3 shows 1 to 3, rank 2 shows 4 to 6, rank 1 shows 7 to 9; the int Random.Range
         // upper bound is exclusive.
-        int l = 1;
+        int score = 1;
         if (ranking == 3)
         {
-            l = UnityEngine.Random.Range(1, 4);
+            score = UnityEngine.Random.Range(1, 4);
         }
         if (ranking == 2)
         {
-            l = UnityEngine.Random.Range(4, 7);
+            score = UnityEngine.Random.Range(4, 7);
         }
         if (ranking == 1)
         {
-            l = UnityEngine.Random.Range(7, 10);
+            score = UnityEngine.Random.Range(7, 10);
         }
-        label.text = l.ToString();
+        label.text = score.ToString();
         moveIn();
     }
 
