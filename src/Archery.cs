@@ -200,11 +200,11 @@ public class Archery : MonoBehaviour, IPointerDownHandler, IPointerUpHandler    
 	/// Records one arrow; shotCount must advance before the three-shot check, and shots[shotCount]
 	/// is read by the next setCurrentShot.
 	/// </summary>
-	public void setResult(int num) {
+	public void setResult(int points) {
 		shotCount++;
-		result += num;
+		result += points;
 		shot.enable = false;
-		if (num > 0) {
+		if (points > 0) {
 			SoundFX.playSound ("applaus", "SFX");
 		} else {
 			SoundFX.playSound ("failed", "SFX");
