@@ -309,7 +309,7 @@ public class Weitsprung : MonoBehaviour
         }
     }
 
-    void OnEvent(TrackEntry state, Spine.Event e)
+    void OnEvent(TrackEntry trackEntry, Spine.Event e)
     {
         if (e.Data.name == "hit")
         {
