@@ -291,9 +291,9 @@ public class HammerwurfBehaviour : MonoBehaviour
         SoundFX.playSound("diskusHit", "SFX");
     }
 
-    void moveOffsetToHammer(float distance)
+    void moveOffsetToHammer(float offset)
     {
-        shadow.transform.position = new Vector3(hammer.transform.position.x, hammer.transform.position.y + distance, hammer.transform.position.z);
+        shadow.transform.position = new Vector3(hammer.transform.position.x, hammer.transform.position.y + offset, hammer.transform.position.z);
     }
 
     void roll()
