@@ -22,7 +22,7 @@ public class BezierRope : MonoBehaviour {
         for (int i = 0; i < 50; i++) {
 
             // Stretches the 50 points over dist / 0.3 local units along the rope's own x axis.
-            // Line 490 then turns that axis toward the hammer.
+            // The last line of Update then turns that axis toward the hammer.
             float x = Utils.convertRange(0, 50, 0, dist * (1f /0.3f), i);
             // A damped sine whose amplitude goes from 0 when taut (dist ≥ maxDist) up to 0.3 when
             // slack. At x = 1.5 the code divides by zero.

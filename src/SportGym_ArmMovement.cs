@@ -164,7 +164,7 @@ public class SportGym_ArmMovement : MonoBehaviour
 
 		// only necessary for calculation of position delta
 		lastInputPosition = inputGameObject.transform.position;
-		// lastDistance is written here but not read in the code shown.
+		// lastDistance is written here but not read after Awake.
 		lastDistance = distance;
 	}
 
