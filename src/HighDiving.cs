@@ -95,23 +95,23 @@ public class HighDiving : MonoBehaviour
         string medal = "BronzeMedal";
         // result sums three per-dive ranks of 1 to 3, so the average runs 1 to 3; e.g. ranks 1,2,1
         // give 4/3 ≈ 1.33, gold.
-        float test = result / 3f;
-        print(result + " * " + test);
-        if (test < 1.5f)
+        float averageRank = result / 3f;
+        print(result + " * " + averageRank);
+        if (averageRank < 1.5f)
         {
             medal = "GoldMedal";
             gameBase.runningInList.Add("Cyralia");
             gameBase.runningInList.Add("Hein");
             gameBase.runningInList.Add("Hinnerk");
         }
-        else if ((test >= 1.5f) && (test <= 2.5f))
+        else if ((averageRank >= 1.5f) && (averageRank <= 2.5f))
         {
             medal = "SilverMedal";
             gameBase.runningInList.Add("Hinnerk");
             gameBase.runningInList.Add("Cyralia");
             gameBase.runningInList.Add("Hein");
         }
-        else if (test > 2.5f)
+        else if (averageRank > 2.5f)
         {
             medal = "BronzeMedal";
             gameBase.runningInList.Add("Hein");
@@ -129,8 +129,8 @@ public class HighDiving : MonoBehaviour
         // Performance points count at a fifth of their value against the start and landing
         // average.
         float weightForPerformance = 0.2f;
-        float timeSum = (float) cyralia.performancePoints * weightForPerformance;
-        float points = ((float) cyralia.startPoints + (float) cyralia.landingPoints) / 2.0f;
+        float timeSum = cyralia.performancePoints * weightForPerformance;
+        float points = (cyralia.startPoints + cyralia.landingPoints) / 2.0f;
         // E.g. start 3, landing 2, performance 5: (2.5 + 1) / 2 = 1.75, which falls in the middle
         // band and ranks 2.
         float totalRank = (points + timeSum) / 2.0f;

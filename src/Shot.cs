@@ -30,14 +30,13 @@ public class Shot : MonoBehaviour {
 	public void stopShot(){
 
 		// Leaves a faded copy of the shadow to mark where this throw landed.
-		GameObject passedShadow = Instantiate(shadow.gameObject) as GameObject;
+		GameObject passedShadow = Instantiate(shadow.gameObject);
 
 		passedShadow.transform.SetParent(shadow.parent);
 		passedShadow.transform.position = shadow.position;
 		passedShadow.transform.localScale = shadow.localScale / 1.5f;
 
-		SpriteRenderer sr = passedShadow.GetComponent<SpriteRenderer>();
-		sr.color = new Color32(172, 255, 9, 35);
+		passedShadow.GetComponent<SpriteRenderer>().color = new Color32(172, 255, 9, 35);
 
 	}
 
