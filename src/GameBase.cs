@@ -324,8 +324,7 @@ public class GameBase : MonoBehaviour
 
 			if(GameObject.Find("Main"))
 			{
-				Main mainObj = GameObject.Find("Main").GetComponent<Main>();
-				mainObj.registerMedal(gameName, trophe);
+				GameObject.Find("Main").GetComponent<Main>().registerMedal(gameName, trophe);
 			}
 		
 
@@ -419,8 +418,7 @@ public class GameBase : MonoBehaviour
 			
 			if(GameObject.Find("Main"))
 			{
-				Main mainObj = GameObject.Find("Main").GetComponent<Main>();
-				mainObj.registerMedal(gameName, trophe);
+				GameObject.Find("Main").GetComponent<Main>().registerMedal(gameName, trophe);
 			}
 		
 

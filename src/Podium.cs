@@ -88,8 +88,7 @@ public class Podium : MonoBehaviour
 	{
 		CameraDrag.setEnable (false);
 		stopSounds ();
-		Main m = GameObject.Find ("Main").GetComponent<Main> ();
-		m.replayLastGame ();
+		GameObject.Find ("Main").GetComponent<Main> ().replayLastGame ();
 	
 
 		SoundFX.stopSound ("tutorialAtmo", "GUISounds");
@@ -102,8 +101,7 @@ public class Podium : MonoBehaviour
 	{
 		gameObject.SetActive (false);	
 
-		Main m = GameObject.Find ("Main").GetComponent<Main> ();
-		m.resetLevelOverview ();
+		GameObject.Find ("Main").GetComponent<Main> ().resetLevelOverview ();
 
 		SoundFX.stopSound ("tutorialAtmo", "GUISounds");
 		SoundFX.stopSound ("startFinalApplaus", "GUISounds");
