@@ -345,27 +345,27 @@ public class Tutorial : MonoBehaviour
 
 	void highDivingJump()
 	{
-		string anim01 = string.Empty;
-		string anim02 = string.Empty;
+		string diveAnim = string.Empty;
+		string swipeAnim = string.Empty;
 
 		if(counter == 0){
-			anim01 = "dive_01_start_auerbach";
-			anim02 = "swipeLeft";
+			diveAnim = "dive_01_start_auerbach";
+			swipeAnim = "swipeLeft";
 			LeanTween.delayedCall (gameObject, 0.45f, playBoardSound);
 		}
 		else if(counter == 1){
-			anim01 = "dive_01_start";
-			anim02 = "swipeRight";
+			diveAnim = "dive_01_start";
+			swipeAnim = "swipeRight";
 			LeanTween.delayedCall (gameObject, 0.2f, playBoardSound);
 		}
 		else if(counter == 2){
-			anim01 = "dive_01_start_hand_backward";
-			anim02 = "swipeUp";
+			diveAnim = "dive_01_start_hand_backward";
+			swipeAnim = "swipeUp";
 			LeanTween.delayedCall (gameObject, 0.4f, playBoardSound);
 		}
 		else if(counter == 3){
-			anim01 = "dive_01_start_hand_feet";
-			anim02 = "swipeDown";
+			diveAnim = "dive_01_start_hand_feet";
+			swipeAnim = "swipeDown";
 			LeanTween.delayedCall (gameObject, 0.8f, playBoardSound);
 		}
 
@@ -376,8 +376,8 @@ public class Tutorial : MonoBehaviour
 		if(counter == 4)
 			counter = 0;
 
-		anim.Play(anim02);
-		skeletonAnimation.state.SetAnimation(0, anim01, false);
+		anim.Play(swipeAnim);
+		skeletonAnimation.state.SetAnimation(0, diveAnim, false);
 		InvokeRepeating("setHighDivingTrick", 2f, 0f);
 	}
 
