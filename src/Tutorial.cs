@@ -33,7 +33,7 @@ public class Tutorial : MonoBehaviour
 	GameObject cyraliaDiskusDiskus;
 	Vector3 cyraliaDiskusStartPos;
 	int counter;
-	int ran;
+	int trick;
 	GameObject basketball;
 
 	void Awake()
@@ -384,15 +384,15 @@ public class Tutorial : MonoBehaviour
 	void setHighDivingTrick()
 	{
 		anim.Play("swipeDefault");
-		ran = Random.Range(0, 4);
+		trick = Random.Range(0, 4);
 
-		if(ran == 0)
+		if(trick == 0)
 			anim.Play("swipeLeft");
-		else if(ran == 1)
+		else if(trick == 1)
 			anim.Play("swipeRight");
-		else if(ran == 2)
+		else if(trick == 2)
 			anim.Play("swipeUp");
-		else if(ran == 3)
+		else if(trick == 3)
 			anim.Play("swipeDown");
 
 		SoundFX.playSound ("swoosh", "SFX");
@@ -410,24 +410,24 @@ public class Tutorial : MonoBehaviour
 
 	void playHighDivingTrick()
 	{
-		if(ran == 0)
+		if(trick == 0)
 		{
 			skeletonAnimation.state.SetAnimation(0, "dive_03_bomb_front", false);
 			float duration = skeletonAnimation.skeleton.data.FindAnimation("dive_03_bomb_front").duration;
 			skeletonAnimation.state.AddAnimation(0, "dive_03_bomb_idle", true, duration);
 		}
 
-		else if(ran == 1)
+		else if(trick == 1)
 		{
 			skeletonAnimation.state.SetAnimation(0, "dive_03_fun_back", false);
 			float duration = skeletonAnimation.skeleton.data.FindAnimation("dive_03_fun_back").duration;
 			skeletonAnimation.state.AddAnimation(0, "dive_03_fun_idle", true, duration);
 		}
 
-		else if(ran == 2)
+		else if(trick == 2)
 			skeletonAnimation.state.SetAnimation(0, "dive_03_L_idle", true);
 
-		else if(ran == 3)
+		else if(trick == 3)
 			skeletonAnimation.state.SetAnimation(0, "dive_04_straight_bauchplatsch", true);
 	}
 
