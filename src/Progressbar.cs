@@ -191,8 +191,8 @@ public class Progressbar : MonoBehaviour
 		LeanTween.moveLocalX(trigger, 100, 20).setOnUpdate(readTriggerPosition);
 	}
 
-	public static void readTriggerPosition (float val) {
-		Progressbar.setPercent(val);
+	public static void readTriggerPosition (float value) {
+		Progressbar.setPercent(value);
 	}
 
 	public static void deleteItem () {
