@@ -178,9 +178,8 @@ public class CameraDrag : MonoBehaviour
 	Vector3 setTouchPoint(Vector2 screenTouchPosition)
 	{
 		// NOTE: for 3D, the camera's z position must be of the correct distance from the env., or the TouchProjection() returns the wrong projection.
-		Vector3 vector = new Vector3(screenTouchPosition.x, screenTouchPosition.y, -targetCamera.transform.position.z * 2f);
-		Vector3 point = targetCamera.ScreenToWorldPoint(vector);
-		return point;
+		Vector3 screenPoint = new Vector3(screenTouchPosition.x, screenTouchPosition.y, -targetCamera.transform.position.z * 2f);
+		return targetCamera.ScreenToWorldPoint(screenPoint);
 	}
 	
 	void TouchBegan(Vector2 screenTouchPosition)
