@@ -33,7 +33,7 @@ public class Tutorial : MonoBehaviour
 	GameObject cyraliaDiskusDiskus;
 	Vector3 cyraliaDiskusStartPos;
 	int counter;
-	int ran;
+	int trick;
 	GameObject basketball;
 
 	void Awake()
@@ -345,27 +345,27 @@ public class Tutorial : MonoBehaviour
 
 	void highDivingJump()
 	{
-		string anim01 = string.Empty;
-		string anim02 = string.Empty;
+		string diveAnim = string.Empty;
+		string swipeAnim = string.Empty;
 
 		if(counter == 0){
-			anim01 = "dive_01_start_auerbach";
-			anim02 = "swipeLeft";
+			diveAnim = "dive_01_start_auerbach";
+			swipeAnim = "swipeLeft";
 			LeanTween.delayedCall (gameObject, 0.45f, playBoardSound);
 		}
 		else if(counter == 1){
-			anim01 = "dive_01_start";
-			anim02 = "swipeRight";
+			diveAnim = "dive_01_start";
+			swipeAnim = "swipeRight";
 			LeanTween.delayedCall (gameObject, 0.2f, playBoardSound);
 		}
 		else if(counter == 2){
-			anim01 = "dive_01_start_hand_backward";
-			anim02 = "swipeUp";
+			diveAnim = "dive_01_start_hand_backward";
+			swipeAnim = "swipeUp";
 			LeanTween.delayedCall (gameObject, 0.4f, playBoardSound);
 		}
 		else if(counter == 3){
-			anim01 = "dive_01_start_hand_feet";
-			anim02 = "swipeDown";
+			diveAnim = "dive_01_start_hand_feet";
+			swipeAnim = "swipeDown";
 			LeanTween.delayedCall (gameObject, 0.8f, playBoardSound);
 		}
 
@@ -376,23 +376,23 @@ public class Tutorial : MonoBehaviour
 		if(counter == 4)
 			counter = 0;
 
-		anim.Play(anim02);
-		skeletonAnimation.state.SetAnimation(0, anim01, false);
+		anim.Play(swipeAnim);
+		skeletonAnimation.state.SetAnimation(0, diveAnim, false);
 		InvokeRepeating("setHighDivingTrick", 2f, 0f);
 	}
 
 	void setHighDivingTrick()
 	{
 		anim.Play("swipeDefault");
-		ran = Random.Range(0, 4);
+		trick = Random.Range(0, 4);
 
-		if(ran == 0)
+		if(trick == 0)
 			anim.Play("swipeLeft");
-		else if(ran == 1)
+		else if(trick == 1)
 			anim.Play("swipeRight");
-		else if(ran == 2)
+		else if(trick == 2)
 			anim.Play("swipeUp");
-		else if(ran == 3)
+		else if(trick == 3)
 			anim.Play("swipeDown");
 
 		SoundFX.playSound ("swoosh", "SFX");
@@ -410,24 +410,24 @@ public class Tutorial : MonoBehaviour
 
 	void playHighDivingTrick()
 	{
-		if(ran == 0)
+		if(trick == 0)
 		{
 			skeletonAnimation.state.SetAnimation(0, "dive_03_bomb_front", false);
 			float duration = skeletonAnimation.skeleton.data.FindAnimation("dive_03_bomb_front").duration;
 			skeletonAnimation.state.AddAnimation(0, "dive_03_bomb_idle", true, duration);
 		}
 
-		else if(ran == 1)
+		else if(trick == 1)
 		{
 			skeletonAnimation.state.SetAnimation(0, "dive_03_fun_back", false);
 			float duration = skeletonAnimation.skeleton.data.FindAnimation("dive_03_fun_back").duration;
 			skeletonAnimation.state.AddAnimation(0, "dive_03_fun_idle", true, duration);
 		}
 
-		else if(ran == 2)
+		else if(trick == 2)
 			skeletonAnimation.state.SetAnimation(0, "dive_03_L_idle", true);
 
-		else if(ran == 3)
+		else if(trick == 3)
 			skeletonAnimation.state.SetAnimation(0, "dive_04_straight_bauchplatsch", true);
 	}
 
