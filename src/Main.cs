@@ -175,8 +175,7 @@ public class Main : MonoBehaviour
 		else
 		{
 			this.homeButton.setButtonColor(this.currentPanelName);
-			ProCamera2D component = Camera.main.GetComponent<ProCamera2D>();
-			component.enabled = false;
+			Camera.main.GetComponent<ProCamera2D>().enabled = false;
 						
 			Progressbar.add(new Progressbar.Callback(this.openLevelOverview), this.currentPanelName, true);
 		}
