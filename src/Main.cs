@@ -344,17 +344,17 @@ public class Main : MonoBehaviour
 	}
 	public void loadGame()
 	{
-		bool flag = false;
+		bool frameworkLoaded = false;
 		// Framework may already be gone, as on a replay after the first load removed it, so it is
 		// unloaded only when a scene of that name is loaded.
 		for (int i = 0; i < SceneManager.sceneCount; i++)
 		{
 			if (SceneManager.GetSceneAt(i).name == "Framework")
 			{
-				flag = true;
+				frameworkLoaded = true;
 			}
 		}
-		if (flag)
+		if (frameworkLoaded)
 		{
 			SceneManager.UnloadScene("Framework");
 		}
@@ -384,23 +384,23 @@ public class Main : MonoBehaviour
 	public void registerMedal(string buttonName, string medalName)
 	{
 		this.currentMedal = medalName;
-		bool flag = true;
+		bool isNewButton = true;
 		// Each buttonName keeps one entry. A repeated name overwrites its medal instead of adding
 		// a duplicate.
 		foreach (Hashtable hashtable in this.levelButtonSettings)
 		{
 			if ((string)hashtable["buttonName"] == buttonName)
 			{
-				flag = false;
+				isNewButton = false;
 				hashtable["medalName"] = medalName;
 			}
 		}
-		if (flag)
+		if (isNewButton)
 		{
-			Hashtable hashtable2 = new Hashtable();
-			hashtable2["buttonName"] = buttonName;
-			hashtable2["medalName"] = medalName;
-			this.levelButtonSettings.Add(hashtable2);
+			Hashtable newSetting = new Hashtable();
+			newSetting["buttonName"] = buttonName;
+			newSetting["medalName"] = medalName;
+			this.levelButtonSettings.Add(newSetting);
 		}
 	}
 	public void unlockBundle(string bundleName)
