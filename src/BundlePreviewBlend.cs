@@ -19,7 +19,7 @@ public class BundlePreviewBlend : MonoBehaviour, IPointerDownHandler {
 		}
 	}
 
-	public void setEnable(bool en){
-		enable=en;
+	public void setEnable(bool isEnable){
+		enable=isEnable;
 	}
 }

@@ -162,8 +162,8 @@ public class MoreAppsButton : MonoBehaviour, IPointerDownHandler
         move(outXPos);
     }
 
-    public void move(float val)
+    public void move(float x)
     {
-        rectTrans.anchoredPosition = new Vector2(val, rectTrans.anchoredPosition.y);
+        rectTrans.anchoredPosition = new Vector2(x, rectTrans.anchoredPosition.y);
     }
 }

@@ -63,8 +63,8 @@ public class MoreAppsButtonBackup : ButtonBase
         move(outXPos);
     }
 
-    public void move(float val)
+    public void move(float x)
     {
-        rectTrans.anchoredPosition = new Vector2(val, rectTrans.anchoredPosition.y);
+        rectTrans.anchoredPosition = new Vector2(x, rectTrans.anchoredPosition.y);
     }
 }
