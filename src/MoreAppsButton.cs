@@ -71,13 +71,13 @@ public class MoreAppsButton : MonoBehaviour, IPointerDownHandler
             // A null resolver stops the parser from fetching external resources referenced by the
             // XML.
             xmlData.XmlResolver = null;
-            xmlData.LoadXml(www.text.ToString());
+            xmlData.LoadXml(www.text);
 
             //read teaser node name
             foreach (XmlAttribute node in xmlData.ChildNodes[0].SelectSingleNode(teaserName).Attributes)
             {
                 if (node.Name == "teaserName")
-                    teaserNodeName = node.InnerText.ToString();
+                    teaserNodeName = node.InnerText;
             }
 
             //read node language
@@ -93,13 +93,13 @@ public class MoreAppsButton : MonoBehaviour, IPointerDownHandler
             foreach (XmlAttribute node in xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).Attributes)
             {
                 if (node.Name == "image")
-                    imageURL = node.InnerText.ToString();
+                    imageURL = node.InnerText;
 
                 if (node.Name == "labelColor")
-                    colorString = node.InnerText.ToString();
+                    colorString = node.InnerText;
             }
 
-            labelText = xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).SelectSingleNode(lan).InnerText.ToString();
+            labelText = xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).SelectSingleNode(lan).InnerText;
           
             label.color = Utils.HexToColor(colorString);
             label.text = labelText;
