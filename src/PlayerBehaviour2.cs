@@ -54,7 +54,7 @@ public class PlayerBehaviour2 : MonoBehaviour
 		// offset between spine gameObject and center of this gameObject (zeroPoint of player is bottom center and follows the track)
 		spineOffset = cyraliaSpine.transform.position - transform.position;
 
-		// lastPosition is kept in step every fixed step but is never read in the code shown.
+		// lastPosition is kept in step every fixed step but is never read.
 		lastPosition = transform.position;
 
 		// set custom center of Mass
